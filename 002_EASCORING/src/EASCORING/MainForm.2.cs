@@ -1,0 +1,493 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Media;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using ExcelCM2007;
+using AccessCM2007;
+using MelvoVik;
+using Check;
+
+using Const = GilbutLib.Constant;
+using Global = GilbutLib.Global;
+
+namespace EASCORING
+{
+  public partial class MainForm : Form
+  {
+    void MainFormLoad()
+    {
+      Program.Context = Lang.GetString("Context.Starting");
+      Text = Program.Title;
+
+      try
+      {
+        if (CreateCheckModules() == false)
+          return;
+
+        if (Program.ACCESS_SUPPORT)
+        {
+          if (CreateAccessCheckModule() == false)
+            return;
+        }
+
+        LoadCheckPackageFromCustomPakages();
+        LoadCheckPackages();
+      }
+      catch (InvalidDataException ex)
+      {
+        DialogResult dialogResult = MessageBox.Show(this, Lang.GetString("EXCEPTION_ERROR_HAS_OCCURRED") + ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        return;
+      }
+      catch (FileNotFoundException)
+      {
+        DialogResult dialogResult = MessageBox.Show(this, Lang.GetString("EXCEPTION_CHECKMODULE_NOT_FOUND"), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        return;
+      }
+      catch (Exception ex)
+      {
+        if (ex.InnerException != null)
+        {
+          Program.GlobalInstance.ShowException(Program.USER_ID, Program.Context +
+                                         Lang.GetString("EXCEPTION_ERROR_OF_SCRIPT_PACKAGE") +
+                                         ex.InnerException.Message, ex.InnerException,
+                                         null,
+                                         Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
+                                                       Const.PROGRAM_NAME), Program.Extra);
+        }
+        else
+        {
+          Program.GlobalInstance.ShowException(Program.USER_ID, Program.Context +
+                                         Lang.GetString("EXCEPTION_ERROR_OF_SCRIPT_PACKAGE") +
+                                         ex.Message, ex, null,
+                                         Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
+                                                       Const.PROGRAM_NAME), Program.Extra);
+        }
+        return;
+      }
+      IsCreated = true;
+    }
+
+    private bool CreateCheckModules()
+    {
+      try
+      {
+        cda5503211e09dc07f1b046ca1008e681 = new ExcelCM();
+        Program.Extra = "Excel 버전 : " + cda5503211e09dc07f1b046ca1008e681.Version;
+
+        if (Program.excelCheckModule != null)
+        {
+          cda5503211e09dc07f1b046ca1008e681.AddSourceFromPackage(Path.Combine(Program.checkModulePath, Program.excelCheckModule), Program.secretCode, Program.icon);
+        }
+
+        // 사용자 지정 디렉토리의 모듈을 적재
+        foreach (string modulePath in Program.moduleDirectories)
+        {
+          cda5503211e09dc07f1b046ca1008e681.AddSourceFromDirectory(modulePath);
+        }
+
+        return true;
+      }
+      catch (ExcelCM2007.ProgramNotInstalledException ex)
+      {
+        DialogResult dialogResult = MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        return false;
+      }
+      catch (ExcelCM2007.InvalidVersionException)
+      {
+        MessageBox.Show(this, string.Format(Lang.GetString("VERSIONOFEXCEL_WARNING2"), Program.MIN_OFFICE_VERSION),
+                        Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        return false;
+      }
+    }
+
+
+    private bool CreateAccessCheckModule()
+    {
+      try
+      {
+        cb7659960dd3bb914a7a0e0ba0d66e6eb = new AccessCM();
+        Program.Extra += " + Access 버전 : " + cb7659960dd3bb914a7a0e0ba0d66e6eb.Version;
+
+        if (Program.accessCheckModule != null)
+        {
+          cb7659960dd3bb914a7a0e0ba0d66e6eb.AddSourceFromPackage(Path.Combine(Program.checkModulePath, Program.accessCheckModule), Program.secretCode, Program.icon);
+        }
+
+        // 사용자 지정 디렉토리의 모듈을 적재
+        foreach (string modulePath in Program.accessModuleDirectories)
+        {
+          int ret = cb7659960dd3bb914a7a0e0ba0d66e6eb.AddSourceFromDirectory(modulePath);
+        }
+
+        return true;
+      }
+      catch (AccessCM2007.ProgramNotInstalledException ex)
+      {
+        DialogResult dialogResult = MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        return false;
+      }
+      catch (AccessCM2007.InvalidVersionException)
+      {
+        DialogResult dialogResult = MessageBox.Show(this, string.Format(Lang.GetString("VERSIONOFACCESS_WARNING2"), Program.MIN_OFFICE_VERSION),
+                        Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        return false;
+      }
+    }
+
+    void MainFormShown(object sender, EventArgs e)
+    {
+      if (cda5503211e09dc07f1b046ca1008e681.HasWarning)
+      {
+        SystemSounds.Exclamation.Play();
+        c507709211fd0bc59156fe24fcdba9778.BringToFront();
+        c507709211fd0bc59156fe24fcdba9778.Visible = true;
+        IsEnable = false;
+      }
+    }
+
+    void MainFormDragEnter(object sender, DragEventArgs e)
+    {
+      e.Effect = DragDropEffects.Link;
+
+      if (!e.Data.GetDataPresent(DataFormats.FileDrop) || IsEnable == false || IsChecking == true)
+        e.Effect = DragDropEffects.None;
+    }
+
+    void MainFormDragDrop(object sender, DragEventArgs e)
+    {
+      if (e.Data.GetDataPresent(DataFormats.FileDrop) == false)
+        return;
+
+      if (IsEnable == false)
+        return;
+
+      if (IsChecking == true)
+      {
+        MessageBox.Show(this, Lang.GetString("COMMENT_WAIT_CHECK"), Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        return;
+      }
+
+      string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
+
+      Program.SendGATracking(Const.GA_CATEGORY_CHECK, Const.GA_ACTION_SCR_DROP);
+
+      CheckStart(files[0]);
+    }
+    
+    void MainFormLoadFileBoxClick(object sender, EventArgs e)
+    {
+      OpenFileDialog openFileDialog = new OpenFileDialog();
+
+      if (Program.ACCESS_SUPPORT)
+      {
+        openFileDialog.Filter = Lang.GetString("UI_OPENFILEDIALOG_FILTER2"); 
+      }
+      else
+      {
+        openFileDialog.Filter = Lang.GetString("UI_OPENFILEDIALOG_FILTER");
+      }
+
+      DialogResult openResult = openFileDialog.ShowDialog();
+
+      if (openResult == DialogResult.Cancel)
+        return;
+
+      Program.SendGATracking(Const.GA_CATEGORY_CHECK, Const.GA_ACTION_SCR_TREE_OPENFILE_CLICK);
+
+      CheckStart(openFileDialog.FileName);
+    }
+
+    void MainFormOpenFileClick(object sender, EventArgs e)
+    {
+      if (string.IsNullOrEmpty(c74b71af58e5a67aeb74eaea1692de165) || string.IsNullOrEmpty(cc279a1125ebf81fd829469b303e6aea9))
+        return;
+
+      try
+      {
+        switch(cc279a1125ebf81fd829469b303e6aea9)
+        {
+          case ".xls":
+            cda5503211e09dc07f1b046ca1008e681.OpenFile(c74b71af58e5a67aeb74eaea1692de165);
+            break;
+          case ".mdb":
+            cb7659960dd3bb914a7a0e0ba0d66e6eb.OpenFile(c74b71af58e5a67aeb74eaea1692de165);
+            break;
+        }
+      }
+      catch (Exception ex)
+      {
+        DialogResult dialogResult = MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK,MessageBoxIcon.Warning);
+      }
+    }
+
+    void TsslbExportToHtmlClick(object sender, EventArgs e)
+    {
+      if (c8b660d845195811cdadf70410b8cb3bf == null)
+        return;
+      
+      SaveFileDialog saveFileDialog = new SaveFileDialog();
+      saveFileDialog.Filter = Lang.GetString("UI_SAVEFILEDIALOG_FILTER");
+      
+      if (saveFileDialog.ShowDialog(this) == DialogResult.Cancel)
+        return;
+
+      Program.SendGATracking(Const.GA_CATEGORY_CHECK, Const.GA_ACTION_SCR_TREE_SAVEREPORT_CLICK);
+
+      StreamWriter sw = new StreamWriter(new FileStream(saveFileDialog.FileName, FileMode.Create, FileAccess.Write));
+
+      sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT"), c8b660d845195811cdadf70410b8cb3bf.Name));
+      sw.WriteLine(new string('=', 60));
+      sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT2"), Path.GetFileName(c74b71af58e5a67aeb74eaea1692de165)));
+      sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT3"), c8b660d845195811cdadf70410b8cb3bf.Score, (c8b660d845195811cdadf70410b8cb3bf.Score >= 70 ? Lang.GetString("UI_FILE_CONTENT4") : Lang.GetString("UI_FILE_CONTENT5"))));
+      sw.WriteLine(new string('=', 60));
+
+      foreach (CheckResultItem item in c8b660d845195811cdadf70410b8cb3bf.Children)
+      {
+        foreach (CheckResultItem traversalItem in item.Traversal)
+        {
+          string prefix = new string('　', traversalItem.Depth - 2) + ((traversalItem.Depth > 2) ? "-" : string.Empty);
+          string isCorrect = (traversalItem.HasChild == true) ? string.Empty : ((traversalItem.IsCorrect == true) ? string.Empty : "\t★");
+          string scoreText = (traversalItem.IsConditionResult == true) ? string.Empty : string.Format("\t{0} / {1}", traversalItem.Score, traversalItem.MaxScore);
+          sw.WriteLine(string.Format("{0}{1}{2}{3}", prefix, traversalItem.Name, scoreText, isCorrect));
+
+          if (traversalItem.IsCorrect == false)
+          {
+            if (string.IsNullOrEmpty(traversalItem.Description) == false)
+            {
+              string inedent = new string('　', traversalItem.Depth);
+              string description = inedent + traversalItem.Description.Replace(Environment.NewLine, Environment.NewLine + inedent);
+
+              sw.WriteLine(description);
+              sw.WriteLine();
+            }
+          }
+        }
+      }
+
+      sw.Close();
+    }
+
+    void TsslbHelpDocClick(object sender, EventArgs e)
+    {
+      Program.SendGATracking(Const.GA_CATEGORY_CHECK, Const.GA_ACTION_SCR_TREE_HELP_CLICK);
+
+      Process.Start(string.Format(Program.helpUrl, Program.ruleClientCode));
+    }
+
+    void TsslbUpdateCheckClick(object sender, EventArgs e)
+    {
+      string appTempDir = Directory.GetCurrentDirectory();
+      appTempDir += appTempDir.EndsWith(@"\") ? Program.updateDirName : @"\" + Program.updateDirName;
+
+      if (Directory.Exists(appTempDir) == false)
+      {
+        DirectoryInfo dirInfo = Directory.CreateDirectory(appTempDir);
+      }
+      
+      Program.SendGATracking(Const.GA_CATEGORY_CHECK, Const.GA_ACTION_SCR_HELP_UPDATE_CLICK);
+      
+      GilbutLib.Update.DoUpdate(Program.Title + Lang.GetString("EXCEPTION_UPDATE_ERROR"), Program.caFile,
+                                 appTempDir);
+    }
+
+    void TsslbReTestClick(object sender, EventArgs e)
+    {
+      Program.SendGATracking(Const.GA_CATEGORY_CHECK, Const.GA_ACTION_SCR_CONTEXTMENU_CLICK);
+
+      FormReInstall fri = new FormReInstall();
+      DialogResult ret = fri.ShowDialog(this);
+    }
+
+
+    void CheckStart(string filename)
+    {
+      c74b71af58e5a67aeb74eaea1692de165 = filename;
+      IsChecking = true;
+      c76c41eb9e6ce5ad486f56da2a38f784e.RunWorkerAsync(filename);
+    }
+    
+    void Checking(CheckResultItem rootItem, string exceptionMessage)
+    {
+      Program.Context = Lang.GetString("Context.CheckScript");
+      IsChecking = false;
+
+      if (rootItem == null)
+      {
+        SystemSounds.Beep.Play();
+        c2e2236c7baf0f0dbf096c8ad1dab7b18.Nodes.Clear();
+        IsShowResult = false;
+
+        if (exceptionMessage == Lang.GetString("MESSAGE_IS_REJECTED"))
+        {
+          c906fb7a1c29a2a5dfd9955030b430e68.Visible = true;
+        }
+        else if (exceptionMessage == Lang.GetString("SECURITYDIALOG_TITLE_IMCOMPATIBLE"))
+        {
+          c4be99ba79ec2b3f5d78524089b37e70b.Visible = true;
+        }
+        else
+        {
+          ShowResultNone(string.IsNullOrEmpty(exceptionMessage) ? Lang.GetString("MESSAGE_ARE_NOT_CHECK_OBJECT") : exceptionMessage);
+        }
+        return;
+      }
+
+      SystemSounds.Asterisk.Play();
+
+      c8b660d845195811cdadf70410b8cb3bf = rootItem;
+      cf9702ea25957b57936691c84950a610a.Text = Path.GetFileName(c74b71af58e5a67aeb74eaea1692de165);
+      c8ea565cc6f57e658d957248d501d7e8d.Text = rootItem.Name + Lang.GetString("UI_RESULT");
+      cb100ee1a3b5822f63c5cb7c76ffa68c9.Text = rootItem.Score + Lang.GetString("UI_SCORE");
+
+      if (rootItem.Score >= 70)
+      {
+        c4968ad9aabe0f7c2789fca8a21374d29.Image = Resource.succeed;
+      }
+      else
+      {
+        c4968ad9aabe0f7c2789fca8a21374d29.Image = Resource.failed;
+      }
+
+      TreeNode treeNode = CreateFileTree(rootItem);
+      NameTag nt = null;
+      switch (rootItem.Tag as string)
+      {
+        case ".xls":
+          cc279a1125ebf81fd829469b303e6aea9 = ".xls";
+          treeNode.ImageIndex = 0;
+          c853a98c27875cdfc700bc879564734c1.Image = Resource.excel;
+          Program.SendGATracking(Const.GA_CATEGORY_RESULT, Const.GA_ACTION_SCR_TREE_CHECKRESULT + rootItem.Name);
+          break;
+        case ".mdb":
+          cc279a1125ebf81fd829469b303e6aea9 = ".mdb";
+          treeNode.ImageIndex = 1;
+          c853a98c27875cdfc700bc879564734c1.Image = Resource.access;
+          Program.SendGATracking(Const.GA_CATEGORY_RESULT, Const.GA_ACTION_SCR_TREE_ACCESS_CHECKRESULT + rootItem.Name);
+          break;
+        default:
+          treeNode.ImageIndex = 2;
+          break;
+      }
+      treeNode.SelectedImageIndex = treeNode.ImageIndex;
+
+
+      c765cfbfc8a0c47991d6e8ac73d6a3eb0.Controls.Clear();
+      cbaceb42730b8bd79b04644a3f844194d.Clear();
+
+      nt = CreateNameTag(treeNode);
+      prepareNameTagToView(nt);
+      
+      IsShowResult = true;
+    }
+
+    void MainFormClosing(object sender, FormClosingEventArgs e)
+    {
+      if (IsChecking == true)
+      {
+        DialogResult dialogResult = MessageBox.Show(this, Lang.GetString("COMMENT_WAIT_CHECK_EXIT"), Text,
+                                                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        e.Cancel = true;
+      }
+    }
+    #region LoadCheckPackage
+    private void LoadCheckPackageFromCustomPakages()
+    {
+      string customPackagePath = Directory.GetCurrentDirectory();
+      customPackagePath += customPackagePath.EndsWith(@"\") ? Program.updateDirName : @"\" + Program.updateDirName;
+
+      if (Directory.Exists(customPackagePath) == false)
+        return;
+
+      foreach (string package in Directory.EnumerateFiles(customPackagePath, "*.esp"))
+      {
+        try
+        {
+          cda5503211e09dc07f1b046ca1008e681.AddSourceFromPackage(package, Program.customPackageScriptCode, Program.icon);
+
+          if (Program.ACCESS_SUPPORT)
+          {
+            cb7659960dd3bb914a7a0e0ba0d66e6eb.AddSourceFromPackage(package, Program.customPackageScriptCode, Program.icon);
+          }
+        }
+        catch (Exception)
+        {
+          continue;
+        }
+      }
+    }
+
+    private void LoadCheckPackages()
+    {
+      string customPackagePath = Directory.GetCurrentDirectory();
+      customPackagePath += customPackagePath.EndsWith(@"\") ? Program.customPackageDirName : @"\" + Program.customPackageDirName;
+
+      if (Directory.Exists(customPackagePath) == false)
+        return;
+
+      foreach (string package in Directory.EnumerateFiles(customPackagePath, "*.esp"))
+      {
+        try
+        {
+          string fname = Path.GetFileName(package.ToLower());
+          if (fname.StartsWith(Program.EXCEL_PREFIX))
+          {
+            int ret = cda5503211e09dc07f1b046ca1008e681.AddSourceFromPackage(package, Program.secretCode, Program.icon);
+          }
+          else if (fname.StartsWith(Program.ACCESS_PREFIX) && Program.ACCESS_SUPPORT)
+          {
+            cb7659960dd3bb914a7a0e0ba0d66e6eb.AddSourceFromPackage(package, Program.secretCode, Program.icon);
+          }
+        }
+        catch (Exception)
+        {
+          continue;
+        }
+      }
+    }
+    #endregion
+
+    #region InvalidateLogin
+
+    void InvalidateLogin(object sender, EventArgs e)
+    {
+      if (cda5503211e09dc07f1b046ca1008e681.HasWarning == false)
+      {
+        if (Program.ApplicationKeys[Const.REG_KEY_CHECKLOGIN])
+        {
+          try
+          {
+            Program.ChangeDisplay(Const.DISPLAY_CHECK_SIGNIN);
+
+            IsEnable = false;
+            Program.USER_ID =
+              GilbutLib.WebLoginForm.Certify(Program.AUTH_SERVER_URL, Program.APP_CLASSNAME, 
+                                              Program.APP_PRODCT_KEY, Program.APP_VERSION, this, true);
+            Program.Tracker.UserID = Program.USER_ID;
+
+            Program.SendGATracking(Const.GA_CATEGORY_LOGIN, Const.GA_ACTION_LOGIN_SUCCEED);
+
+            IsEnable = true;
+          }
+          catch (GilbutLib.CertificationCancel)
+          {
+            Program.SendGATracking(Const.GA_CATEGORY_LOGIN, Const.GA_ACTION_LOGIN_CANCEL);
+            Close();
+            return;
+          }
+        }
+      }
+
+      Program.ChangeDisplay(Const.DISPLAY_VIEW_NOTHING);
+    }
+    #endregion
+
+    void tsslbExitClick(object sender, EventArgs e)
+    {
+      Close();
+    }
+  }
+}
