@@ -524,7 +524,7 @@ namespace MelvoVik
 
 		public string GetDirectoryPath(string _url)
 		{
-            var directoryPath = Path.GetDirectoryName(_url);
+            var directoryPath = _url.Substring(0, _url.Replace(@"\", "/").LastIndexOf('/'));
             return directoryPath.Replace(@"\", "/").Replace("\\", "/");
 		}
 
