@@ -31,17 +31,24 @@ namespace Tests
                 .Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
-        public static string WaitForWindow(string title, Process owner, int seconds = 30)
+        /// <summary>The last shown window titled so, at least minWidth wide (a message box is narrower than a main window).</summary>
+        public static string WaitForWindow(string title, Process owner, int seconds = 30, int minWidth = 0)
         {
             var until = DateTime.Now.AddSeconds(seconds);
             while (DateTime.Now < until && !owner.HasExited)
             {
-                var found = Windows(title);
+                var found = Windows(title).Where(w => Width(w) >= minWidth).ToArray();
                 if (found.Length > 0)
                     return found.Last();
                 Thread.Sleep(300);
             }
             throw new TimeoutException("no window titled " + title + (owner.HasExited ? ": the program ended, " + owner.StandardError.ReadToEnd() : ""));
+        }
+
+        public static int Width(string window)
+        {
+            string width = Xdotool("getwindowgeometry --shell " + window).Split('\n').FirstOrDefault(l => l.StartsWith("WIDTH="));
+            return width == null ? 0 : int.Parse(width.Substring(6));
         }
 
         /// <summary>Gives the window the keyboard and presses the key there.</summary>

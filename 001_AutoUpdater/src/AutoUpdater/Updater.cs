@@ -41,7 +41,7 @@ namespace AutoUpdater
         }
         internal static string AppDirectory
         {
-            get { return Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location); }
+            get { return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/'); }
         }
         internal static string MutexName = StringTable.Get(338);
         private static string BuildArguments(params string[] args)

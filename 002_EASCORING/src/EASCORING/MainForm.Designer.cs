@@ -992,7 +992,7 @@ namespace EASCORING
 			this.btnDownloadAccdb.TabStop = false;
 			this.btnDownloadAccdb.Text = DialogContext.CheckQueue(11244);
 			this.btnDownloadAccdb.UseVisualStyleBackColor = false;
-			this.btnDownloadAccdb.Click += new System.EventHandler(this.DownlaodAccdb12);
+			this.btnDownloadAccdb.Click += new System.EventHandler(this.DownlaodAccdb);
 			// 
 			// label6
 			// 

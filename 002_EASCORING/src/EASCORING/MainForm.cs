@@ -426,6 +426,17 @@ namespace EASCORING
 			BackgroundImage = Program.BackgroundImage;
 		}
 
+		protected override void WndProc(ref Message m)
+		{
+			// Program sends ACTIVATE_MESSAGE to bring this running copy forward.
+			if (m.Msg == Program.ACTIVATE_MESSAGE)
+			{
+				if (WindowState == FormWindowState.Minimized) WindowState = FormWindowState.Normal;
+				Activate();
+			}
+			base.WndProc(ref m);
+		}
+
 		private void Initialize()
 		{
 			Program.Context = DialogContext.CheckQueue(3554);

@@ -43,6 +43,15 @@ namespace EASCORING
         internal static string UPDATE_ENCRYPTION_PASSWORD = ObnoMex.DialogContext.CheckQueue(1527);
         internal static SimpleTracker Tracker = new SimpleTracker(ObnoMex.DialogContext.CheckQueue(1601), ObnoMex.DialogContext.CheckQueue(1628));
         internal static string Category = ObnoMex.DialogContext.CheckQueue(1570);
+        // The report's program type and its exam keys (Report.GetExamParameter): the CHECK keys for a scored
+        // exam, the RESET keys otherwise; 1 for "#n :…" names, 2 for "no=…", 3 for "StepN : …".
+        internal const string XML_NAME_PROGRAM_TYPE = "EASCORING";
+        internal const string XML_EXAM_KEY_1 = "examno";
+        internal const string XML_EXAM_KEY_2 = "listno";
+        internal const string XML_EXAM_KEY_3 = "step";
+        internal const string XML_RESET_EXAM_KEY_1 = "reset_examno";
+        internal const string XML_RESET_EXAM_KEY_2 = "reset_listno";
+        internal const string XML_RESET_EXAM_KEY_3 = "reset_step";
         /// <summary>
         /// 1025 is WM_USER (0x400) + 1, a private window message; the running copy's window must
         /// handle this same number to bring itself forward.
@@ -102,7 +111,7 @@ namespace EASCORING
         {
             get
             {
-                return Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+                return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
             }
         }
         internal static ExceptionCollector ExceptionCollector = new ExceptionCollector(new ExceptionCollector.SentryParam { sentryUri = ObnoMex.DialogContext.CheckQueue(2636), title = Program.Title, version = Program.Version });

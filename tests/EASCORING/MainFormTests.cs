@@ -1,0 +1,142 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Check;
+using EASCORING;
+using MelvoVik;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Tests.EASCORINGTests
+{
+    /// <summary>The main window in this process, worked through its own handlers; hidden strings are their tokens.</summary>
+    public class MainFormTests
+    {
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        static void Call(MainForm form, string handler, params object[] args)
+        {
+            typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+        }
+
+        static MainForm Open()
+        {
+            var form = new MainForm();
+            Assert.True(form.IsCreated);
+            form.Show();
+            return form;
+        }
+
+        static void Drop(MainForm form, string file)
+        {
+            Call(form, "FileDragDrop", form, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+            var until = DateTime.Now.AddSeconds(60);
+            while (form.IsChecking && DateTime.Now < until)
+                Application.DoEvents();
+            Assert.False(form.IsChecking, "the scoring did not end");
+        }
+
+        [Fact]
+        public void DroppingAWorkbookNamedAfterTheSampleExam_ShowsItsScoreTagsAndTree_AndATagShowsItsCategory()
+        {
+            using (MainForm form = Open())
+            {
+                // The hidden extension check (#5307) lets only a name ending with its token reach ExcelCM.
+                Drop(form, SampleExam.Answer("sample1.#5307", wrongAverage: true));
+
+                Assert.Equal("70#5265", Field<Label>(form, "lblScore").Text);
+                Assert.Equal(SampleExam.Name + "#5252", Field<Label>(form, "lblSourceName").Text);
+                Assert.Equal(EASCORING.Properties.Resources.succeed.GetPixel(1, 1), ((Bitmap)Field<PictureBox>(form, "resultPicture").Image).GetPixel(1, 1));
+
+                var tags = Field<FlowLayoutPanel>(form, "NameTagFlowPanel").Controls.Cast<NameTag>().ToList();
+                Assert.Equal(new[] { "", "계산", "입력" }, tags.Select(t => t.TagName));
+                Assert.True(tags[0].Selected);
+                TreeView tree = Field<BufferedTreeView>(form, "resultView");
+                TreeNode root = tree.Nodes[0];
+                Assert.Equal(new[] { 0, 2, 11, 5, 12, 10, 6, 5, 2, 11, 5 }, All(root).Select(n => n.ImageIndex));
+
+                Call(form, "NameTagClick", tags[1], EventArgs.Empty);
+
+                Assert.True(tags[1].Selected);
+                Assert.False(tags[0].Selected);
+                Assert.Equal("계산", ((CheckResultItem)tree.Nodes[0].Tag).Name);
+                Assert.Single(tree.Nodes);
+            }
+        }
+
+        static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNode node)
+        {
+            return new[] { node }.Concat(node.Nodes.Cast<TreeNode>().SelectMany(All));
+        }
+
+        [Fact]
+        public void AnyOtherFile_ShowsTheWarningPanel()
+        {
+            using (MainForm form = Open())
+            {
+                Drop(form, SampleExam.Answer("sample1.xlsx"));
+
+                Assert.True(Field<Panel>(form, "panelWarning").Visible);
+                Assert.Equal("#3315", Field<Label>(form, "lblWarning").Text);
+                Assert.False(form.IsShowResult);
+            }
+        }
+
+        [Fact]
+        public void TheExamPanelWithExcel_ListsTheSampleExam()
+        {
+            using (MainForm form = Open())
+            {
+                Field<ToolStripMenuItem>(form, "menuDoTest").PerformClick();
+
+                Assert.True(Field<Panel>(form, "panelDoTest").Visible);
+                Assert.Equal(new[] { SampleExam.Name }, Field<ListBox>(form, "lstExam").Items.Cast<string>());
+            }
+        }
+
+        [Fact]
+        public void About_OpensFromTheMenuAndClosesWithItsButton()
+        {
+            using (MainForm form = Open())
+            {
+                Form seen = null;
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    seen = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "About");
+                    if (seen == null) return;
+                    timer.Stop();
+                    Field<Button>(seen, "btnOK").PerformClick();
+                };
+                timer.Start();
+
+                Field<ToolStripMenuItem>(form, "menuAbout").PerformClick();
+
+                Assert.NotNull(seen);
+                Assert.False(seen.Visible);
+            }
+        }
+
+        [Fact]
+        public void TheFirstRun_ShowsTheHelpOnce()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree("#1202", false);
+            using (MainForm form = Open())
+            {
+                form.FirstRunHelp();
+                Form help = Application.OpenForms.Cast<Form>().Single(f => f.Text.StartsWith("도움말"));
+                help.Close();
+
+                form.FirstRunHelp();
+
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.Text.StartsWith("도움말"));
+                Assert.Equal("False", Registry.CurrentUser.OpenSubKey("#1202").GetValue("#1803"));
+            }
+        }
+    }
+}
