@@ -9,7 +9,7 @@ namespace Tests.CheckTests
     /// <summary>The engine that both modules share, run by a module whose check functions are named after what they do.</summary>
     public class CheckEngineTests
     {
-        class Module : CheckModule
+        internal class Module : CheckModule
         {
             protected override Exception InChecking(Exception inner) { return new AggregateException(inner); }
             protected override CheckSession Open(string sourceFile, string targetFile) { return new Session(); }

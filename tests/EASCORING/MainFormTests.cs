@@ -8,39 +8,14 @@ using EASCORING;
 using MelvoVik;
 using Microsoft.Win32;
 using Xunit;
+using static Tests.MainWindow;
 
 namespace Tests.EASCORINGTests
 {
     /// <summary>The main window in this process, worked through its own handlers; hidden strings are their tokens.</summary>
+    [Collection(ScoringProgram.Windows)]
     public class MainFormTests
     {
-        static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
-        static void Call(MainForm form, string handler, params object[] args)
-        {
-            typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-        }
-
-        static MainForm Open()
-        {
-            var form = new MainForm();
-            Assert.True(form.IsCreated);
-            form.Show();
-            return form;
-        }
-
-        static void Drop(MainForm form, string file)
-        {
-            Call(form, "FileDragDrop", form, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
-            var until = DateTime.Now.AddSeconds(60);
-            while (form.IsChecking && DateTime.Now < until)
-                Application.DoEvents();
-            Assert.False(form.IsChecking, "the scoring did not end");
-        }
-
         [Fact]
         public void DroppingAWorkbookNamedAfterTheSampleExam_ShowsItsScoreTagsAndTree_AndATagShowsItsCategory()
         {
@@ -66,6 +41,12 @@ namespace Tests.EASCORINGTests
                 Assert.False(tags[0].Selected);
                 Assert.Equal("계산", ((CheckResultItem)tree.Nodes[0].Tag).Name);
                 Assert.Single(tree.Nodes);
+
+                // The menu opens the scored file in (the stand-in) Excel.
+                Field<ToolStripMenuItem>(form, "menuOpenFile").PerformClick();
+                var excel = Field<Microsoft.Office.Interop.Excel.Application>(Field<ExcelCM2007.ExcelCM>(form, "ExcelCM"), "excel");
+                Assert.True(excel.Visible);
+                Assert.EndsWith("sample1.#5307", excel.Workbooks[1].FullName);
             }
         }
 
@@ -105,15 +86,12 @@ namespace Tests.EASCORINGTests
             using (MainForm form = Open())
             {
                 Form seen = null;
-                var timer = new Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
+                Every(() =>
                 {
                     seen = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "About");
-                    if (seen == null) return;
-                    timer.Stop();
-                    Field<Button>(seen, "btnOK").PerformClick();
-                };
-                timer.Start();
+                    if (seen != null) Field<Button>(seen, "btnOK").PerformClick();
+                    return seen != null;
+                });
 
                 Field<ToolStripMenuItem>(form, "menuAbout").PerformClick();
 

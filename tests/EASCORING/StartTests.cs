@@ -5,6 +5,7 @@ using Xunit;
 namespace Tests.EASCORINGTests
 {
     /// <summary>The scoring program started as its users start it (mono EASCORING.exe), its title the token #1082.</summary>
+    [Collection(ScoringProgram.Windows)]
     public class StartTests
     {
         const string Title = "#1082";
@@ -21,7 +22,7 @@ namespace Tests.EASCORINGTests
             }
             finally
             {
-                program.Kill();
+                Desktop.Kill(program);
             }
         }
 

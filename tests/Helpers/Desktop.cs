@@ -8,6 +8,9 @@ namespace Tests
     /// <summary>Starts the suite's programs under Mono as a user does, and works their windows with xdotool (Xvfb's display).</summary>
     static class Desktop
     {
+        // The windows already shown when a program started: none of them is the program's.
+        static readonly System.Collections.Concurrent.ConcurrentDictionary<int, string[]> shownBefore = new System.Collections.Concurrent.ConcurrentDictionary<int, string[]>();
+
         public static Process StartProgram(string folder, string exe, string arguments = "")
         {
             var info = new ProcessStartInfo("mono", exe + " " + arguments)
@@ -18,7 +21,9 @@ namespace Tests
                 RedirectStandardError = true,
             };
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            string[] before = Windows(".*");
             var process = Process.Start(info);
+            shownBefore[process.Id] = before;
             process.OutputDataReceived += (s, e) => { };
             process.BeginOutputReadLine();
             return process;
@@ -37,7 +42,7 @@ namespace Tests
             var until = DateTime.Now.AddSeconds(seconds);
             while (DateTime.Now < until && !owner.HasExited)
             {
-                var found = Windows(title).Where(w => Width(w) >= minWidth).ToArray();
+                var found = Windows(title).Except(shownBefore[owner.Id]).Where(w => Width(w) >= minWidth).ToArray();
                 if (found.Length > 0)
                     return found.Last();
                 Thread.Sleep(300);
@@ -57,9 +62,18 @@ namespace Tests
             Xdotool("windowfocus --sync " + window + " key " + key);
         }
 
+        /// <summary>Waits for the program's end and for its windows to be gone from the display.</summary>
         public static bool WaitForExit(Process process, int seconds = 30)
         {
-            return process.WaitForExit(seconds * 1000);
+            bool ended = process.WaitForExit(seconds * 1000);
+            Thread.Sleep(500);
+            return ended;
+        }
+
+        public static void Kill(Process process)
+        {
+            process.Kill();
+            WaitForExit(process);
         }
 
         static string Xdotool(string arguments)

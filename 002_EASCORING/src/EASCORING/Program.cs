@@ -43,15 +43,15 @@ namespace EASCORING
         internal static string UPDATE_ENCRYPTION_PASSWORD = ObnoMex.DialogContext.CheckQueue(1527);
         internal static SimpleTracker Tracker = new SimpleTracker(ObnoMex.DialogContext.CheckQueue(1601), ObnoMex.DialogContext.CheckQueue(1628));
         internal static string Category = ObnoMex.DialogContext.CheckQueue(1570);
-        // The report's program type and its exam keys (Report.GetExamParameter): the CHECK keys for a scored
-        // exam, the RESET keys otherwise; 1 for "#n :…" names, 2 for "no=…", 3 for "StepN : …".
+        // The report's program type and the key attribute of its exam line (Report.GetExamParameter): the CHECK
+        // keys for a scored exam, the RESET keys otherwise; 1 for "#n :…" names, 2 for "no=…", 3 for "StepN : …".
         internal const string XML_NAME_PROGRAM_TYPE = "EASCORING";
-        internal const string XML_EXAM_KEY_1 = "examno";
-        internal const string XML_EXAM_KEY_2 = "listno";
-        internal const string XML_EXAM_KEY_3 = "step";
-        internal const string XML_RESET_EXAM_KEY_1 = "reset_examno";
-        internal const string XML_RESET_EXAM_KEY_2 = "reset_listno";
-        internal const string XML_RESET_EXAM_KEY_3 = "reset_step";
+        internal const string XML_EXAM_KEY_1 = "key=\"examno\"";
+        internal const string XML_EXAM_KEY_2 = "key=\"listno\"";
+        internal const string XML_EXAM_KEY_3 = "key=\"step\"";
+        internal const string XML_RESET_EXAM_KEY_1 = "key=\"reset_examno\"";
+        internal const string XML_RESET_EXAM_KEY_2 = "key=\"reset_listno\"";
+        internal const string XML_RESET_EXAM_KEY_3 = "key=\"reset_step\"";
         /// <summary>
         /// 1025 is WM_USER (0x400) + 1, a private window message; the running copy's window must
         /// handle this same number to bring itself forward.

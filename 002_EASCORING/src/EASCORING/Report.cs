@@ -22,7 +22,7 @@ namespace EASCORING
         private const string XML_LINE_LAST = @"</report>";
         private const string XML_INFO_PROGRAM = @"	<program type=""{0}""/>";
         private const string XML_INFO_USER = @"	<user value=""{0}""/>";
-        private const string XML_INFO_EXAM = @"	<exam {0}/>";
+        private const string XML_INFO_EXAM = @"	<exam {0}{1}/>";
         private const string XML_INFO_DATE = @"	<date value=""{0}""/>";
         private const string XML_INFO_SCORE = @"	<score value=""{0}""/>";
 
@@ -63,7 +63,7 @@ namespace EASCORING
                 Match match = reval020.Match(_root.Name);
 
                 string key = (flag == "CHECK") ? Program.XML_EXAM_KEY_2 : Program.XML_RESET_EXAM_KEY_2;
-                string value = string.Format(" value=\"{0}\"", match.Groups[1].Value);
+                string value = string.Format(" value=\"{0}\"", match.Groups[2].Value);
                 return string.Format(XML_INFO_EXAM, key, value);
             }
             #endregion // 문제 목록에서 받을 때
@@ -126,7 +126,7 @@ namespace EASCORING
             sb.AppendLine(string.Format(XML_LINE_02, XML_REPORT_VERSION));
             sb.AppendLine(string.Format(XML_INFO_PROGRAM, Program.XML_NAME_PROGRAM_TYPE));
             sb.AppendLine(string.Format(XML_INFO_USER, Program.USER_ID));
-            sb.AppendLine(string.Format(XML_INFO_EXAM, GetExamParameter(_root)));
+            sb.AppendLine(GetExamParameter(_root));
             // This is local time, formatted with the current culture, so the text of the date
             // differs between machines.
             sb.AppendLine(string.Format(XML_INFO_DATE, DateTime.Now));
