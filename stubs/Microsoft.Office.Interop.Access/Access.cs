@@ -7,6 +7,8 @@
 //     ('module'), each with the VBA code of its module (NULL: the object has no module);
 //   AccessProperties(object TEXT, control TEXT, property TEXT, value TEXT): the properties of a form or report
 //     (control '') and of its controls; a control exists when it has a row. A property not stored reads as ''.
+// Object names match without regard to case, as in Access; a file that is no SQLite database raises the
+// COMException Access raises for a database it does not recognise.
 // SQL runs in SQLite; a name SQLite does not know raises the COMException Access raises for a missing parameter.
 // VBA is not run: a procedure or expression "runs" when a module holds it, and then only the statements
 // DoCmd.RunSQL "..." and CurrentDb.Execute "..." of its body are carried out (in SQLite); a missing one raises
@@ -31,8 +33,8 @@ namespace Microsoft.Office.Interop.Access
     {
         private SqliteConnection connection;
         private readonly Dictionary<string, Module> modules = new Dictionary<string, Module>();
-        internal readonly Dictionary<string, Form> OpenForms = new Dictionary<string, Form>();
-        internal readonly Dictionary<string, Report> OpenReports = new Dictionary<string, Report>();
+        internal readonly Dictionary<string, Form> OpenForms = new Dictionary<string, Form>(StringComparer.OrdinalIgnoreCase);
+        internal readonly Dictionary<string, Report> OpenReports = new Dictionary<string, Report>(StringComparer.OrdinalIgnoreCase);
 
         public Application()
         {
@@ -54,7 +56,18 @@ namespace Microsoft.Office.Interop.Access
             if (!File.Exists(filepath))
                 throw new COMException(string.Format("'{0}' 파일을 찾을 수 없습니다.", filepath), unchecked((int)0x800A1EE8));
             connection = new SqliteConnection("Data Source=" + filepath);
-            connection.Open();
+            try
+            {
+                connection.Open();
+                using (var command = new SqliteCommand("SELECT COUNT(*) FROM sqlite_master", connection))
+                    command.ExecuteScalar();
+            }
+            catch (SqliteException)
+            {
+                connection.Dispose();
+                connection = null;
+                throw new COMException(string.Format("'{0}' 파일의 데이터베이스 형식을 인식할 수 없습니다.", filepath), unchecked((int)0x800A0D0F));
+            }
         }
 
         public void CloseCurrentDatabase()
@@ -123,9 +136,10 @@ namespace Microsoft.Office.Interop.Access
             return module;
         }
 
-        internal bool HasObject(string type, string name)
+        /// <summary>The object's name as stored, found without regard to case as Access does; null when there is none.</summary>
+        internal string FindObject(string type, string name)
         {
-            return Rows("SELECT name FROM AccessObjects WHERE type = @p0 AND name = @p1", r => r.GetString(0), type, name).Any();
+            return Rows("SELECT name FROM AccessObjects WHERE type = @p0 AND name = @p1 COLLATE NOCASE", r => r.GetString(0), type, name).FirstOrDefault();
         }
 
         internal Dictionary<string, Property> LoadProperties(string obj, string control)
@@ -203,9 +217,9 @@ namespace Microsoft.Office.Interop.Access
         {
             get
             {
-                string name = Convert.ToString(var);
-                if (!application.HasObject(type, name))
-                    throw new COMException(string.Format("'{0}' 개체를 찾을 수 없습니다.", name), unchecked((int)0x800A09B6));
+                string name = application.FindObject(type, Convert.ToString(var));
+                if (name == null)
+                    throw new COMException(string.Format("'{0}' 개체를 찾을 수 없습니다.", var), unchecked((int)0x800A09B6));
                 bool loaded = type == "form" ? application.OpenForms.ContainsKey(name) : application.OpenReports.ContainsKey(name);
                 return new AccessObject(name, loaded);
             }
@@ -245,8 +259,7 @@ namespace Microsoft.Office.Interop.Access
             Form form;
             if (!application.OpenForms.TryGetValue(name, out form))
             {
-                RequireObject("form", name);
-                application.OpenForms[name] = form = new Form(application, name);
+                application.OpenForms[name] = form = new Form(application, RequireObject("form", name));
             }
             form.CurrentView = View == AcFormView.acDesign ? 0 : View == AcFormView.acFormDS ? 2 : 1;
         }
@@ -256,8 +269,7 @@ namespace Microsoft.Office.Interop.Access
             string name = Convert.ToString(ReportName);
             if (!application.OpenReports.ContainsKey(name))
             {
-                RequireObject("report", name);
-                application.OpenReports[name] = new Report(application, name);
+                application.OpenReports[name] = new Report(application, RequireObject("report", name));
             }
         }
 
@@ -280,10 +292,12 @@ namespace Microsoft.Office.Interop.Access
             application.Execute(Convert.ToString(SQLStatement));
         }
 
-        private void RequireObject(string type, string name)
+        private string RequireObject(string type, string name)
         {
-            if (!application.HasObject(type, name))
+            string stored = application.FindObject(type, name);
+            if (stored == null)
                 throw new COMException(string.Format("'{0}' 개체를 찾을 수 없습니다.", name), unchecked((int)0x800A09B6));
+            return stored;
         }
     }
 

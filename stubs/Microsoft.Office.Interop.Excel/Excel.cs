@@ -144,14 +144,19 @@ namespace Microsoft.Office.Interop.Excel
         public Range get_Range(object Cell1, object Cell2 = null)
         {
             string address = Cell2 == null ? Convert.ToString(Cell1) : Cell1 + ":" + Cell2;
+            IXLRange range;
             try
             {
-                return new Range(sheet.Range(address));
+                range = sheet.Range(address);
             }
             catch (Exception e)
             {
                 throw new COMException("'" + address + "' 범위가 잘못되었습니다.", e);
             }
+            // ClosedXML answers null for an address it can't read, where Excel raises.
+            if (range == null)
+                throw new COMException("'" + address + "' 범위가 잘못되었습니다.");
+            return new Range(range);
         }
     }
 

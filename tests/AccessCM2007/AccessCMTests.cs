@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using AccessCM2007;
 using Check;
+using Mono.Data.Sqlite;
 using Xunit;
 
 namespace Tests.AccessCM2007Tests
@@ -38,6 +39,41 @@ namespace Tests.AccessCM2007Tests
             Assert.DoesNotContain(root.Traversal, i => !i.IsCorrect);
             using (var file = new ACMFile(student))
                 Assert.Equal("내용\r\n저장", file.ExecuteSQL("SELECT 내용 FROM 기록", null));
+
+            // The model's event wrote into a copy, so the next score starts from the same model answer.
+            using (var file = new ACMFile(Path.Combine(exams, "access1_answer.accdb")))
+                Assert.Equal("수\r\n0", file.ExecuteSQL("SELECT COUNT(*) AS 수 FROM 기록", null));
+        }
+
+        [Fact]
+        public void FormNamesInTheCheckData_AreFoundWithoutRegardToCase()
+        {
+            File.WriteAllText(Path.Combine(exams, "access1.xml"), AccessExam.CheckData.Replace("학생관리|", "FRMMAIN|"));
+            string model = Path.Combine(exams, "access1_answer.accdb"), student = Path.Combine(work, "access1.accdb");
+            foreach (string database in new[] { model, student })
+            {
+                AccessExam.Database(database);
+                using (var connection = new SqliteConnection("Data Source=" + database))
+                {
+                    connection.Open();
+                    AccessExam.Run(connection, "UPDATE AccessObjects SET name = 'frmMain' WHERE name = '학생관리'");
+                    AccessExam.Run(connection, "UPDATE AccessProperties SET object = 'frmMain' WHERE object = '학생관리'");
+                }
+            }
+
+            Assert.Equal(100, Score(student).Score);
+        }
+
+        [Fact]
+        public void AFileThatIsNoDatabase_EndsInTheAccdbInstallError()
+        {
+            AccessExam.WriteTo(exams);
+            string student = Path.Combine(work, "access1.accdb");
+            File.WriteAllText(student, "no database");
+
+            var e = Assert.Throws<InCheckingException>(() => Score(student));
+
+            Assert.IsType<NeedToInstallAccdbException>(e.InnerException);
         }
 
         [Fact]

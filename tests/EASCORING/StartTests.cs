@@ -27,6 +27,24 @@ namespace Tests.EASCORINGTests
         }
 
         [Fact]
+        public void AtTheFirstStart_TheHelpOpensInFrontOfTheMainWindow()
+        {
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("#1202", false);
+            var program = Desktop.StartProgram(Bin, "EASCORING.exe", "'#974'");
+            try
+            {
+                string main = Desktop.WaitForWindow(Title, program, minWidth: 600), help = Desktop.WaitForWindow(".* \\(1/[0-9]+\\)", program);
+
+                string[] stacking = Desktop.Stacking();
+                Assert.True(Array.IndexOf(stacking, help) > Array.IndexOf(stacking, main), "the help is behind the main window");
+            }
+            finally
+            {
+                Desktop.Kill(program);
+            }
+        }
+
+        [Fact]
         public void WithoutIt_TheProgramWarnsThatItCannotStartTheHiddenUpdateProgram()
         {
             var program = Desktop.StartProgram(Bin, "EASCORING.exe");

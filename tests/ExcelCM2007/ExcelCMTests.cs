@@ -54,8 +54,24 @@ namespace Tests.ExcelCM2007Tests
             Assert.False(all[1].IsChildOnlyCondition || all[1].IsConditionResult);
             Assert.DoesNotContain(all, i => i.IsError || i.IsWarning);
 
-            Assert.Equal(new[] { "정답 파일과 채점할 파일을 여는 중", "채점하는 중" }, steps);
+            Assert.Equal(new[] { "정답 파일을 꺼내는 중", "정답 파일과 채점할 파일을 여는 중", "채점하는 중" }, steps);
             Assert.Equal(new[] { 1 / 3.0, 2 / 3.0, 1.0 }, percents);
+        }
+
+        [Fact]
+        public void ARangeExcelCannotRead_GivesTheCheckDataWarning()
+        {
+            ExcelExam.WriteTo(exams);
+            File.WriteAllText(Path.Combine(exams, "practice1.xml"), ExcelExam.CheckData.Replace("Sheet1|E2", "Sheet1|B2:C"));
+            var cm = new ExcelCM();
+            cm.AddSourceFromDirectory(exams);
+            string student = Path.Combine(work, "practice1.xlsx");
+            ExcelExam.Workbook(student, true);
+
+            CheckResultItem condition = cm.Check(student, null).Traversal.Single(i => i.Name == "IsEqualRangeValue(Sheet1, B2:C)");
+
+            Assert.True(condition.IsWarning);
+            Assert.Equal("정답 파일에 'Sheet1' 시트의 B2:C 범위가 없습니다. 시트 이름과 범위를 제대로 입력했는지 확인하기 바랍니다.", condition.Description);
         }
 
         [Fact]

@@ -50,6 +50,12 @@ namespace Tests
             throw new TimeoutException("no window titled " + title + (owner.HasExited ? ": the program ended, " + owner.StandardError.ReadToEnd() : ""));
         }
 
+        /// <summary>The shown top-level windows, from the bottom of the stack to its top.</summary>
+        public static string[] Stacking()
+        {
+            return Xdotool("search --maxdepth 1 --onlyvisible --name \".*\"").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
         public static int Width(string window)
         {
             string width = Xdotool("getwindowgeometry --shell " + window).Split('\n').FirstOrDefault(l => l.StartsWith("WIDTH="));

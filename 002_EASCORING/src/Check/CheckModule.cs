@@ -121,9 +121,8 @@ namespace Check
             Source source = sources.FirstOrDefault(s => string.Equals(Path.GetFileNameWithoutExtension(s.ExamFile), name, StringComparison.OrdinalIgnoreCase));
             if (source == null)
                 throw InChecking(new InvalidDataException(string.Format("'{0}' 파일에 맞는 시험이 없습니다. 파일 이름을 바꾸지 않았는지 확인하기 바랍니다.", Path.GetFileName(filename))));
-            if (source.Package == null)
-                return Check(source.Data.Name, source.AnswerFile, filename, source.Data, callback);
 
+            // The model answer is scored from a copy, so what a check writes into it stays out of the exam's own file.
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             try
             {

@@ -190,9 +190,9 @@ namespace EASCORING
                     if (mainForm.IsCreated)
                     {
                         // This entry is initialised to true and ProcessArgument never changes it,
-                        // so the help is shown before the message loop starts unless it is changed
-                        // elsewhere.
-                        if (Program.Preferences[ObnoMex.DialogContext.CheckQueue(150)]) mainForm.FirstRunHelp();
+                        // so the help is shown once the main window is shown, in front of it, unless
+                        // it is changed elsewhere.
+                        if (Program.Preferences[ObnoMex.DialogContext.CheckQueue(150)]) mainForm.Shown += (sender, e) => mainForm.FirstRunHelp();
                         Application.Run(mainForm);
                     }
                 } else {

@@ -57,7 +57,7 @@ namespace EASCORING
             }
             #endregion // 문제 목록을 EAS로 보낼 때
             #region 문제 목록에서 받을 때
-            Regex reval020 = new Regex(@"(no|번호)=(.+?)");
+            Regex reval020 = new Regex(@"(no|번호)=(\S+)");
             if (reval020.IsMatch(_root.Name))
             {
                 Match match = reval020.Match(_root.Name);
@@ -70,7 +70,7 @@ namespace EASCORING
             #region 응시테스트 선택에서 받을 때
             // Only a single digit may follow "Step" before " : ". A name such as "Step12 : x"
             // matches neither this nor the next pattern and ends in the exception below.
-            Regex reval030 = new Regex(@"Step(\d) : (.+?)");
+            Regex reval030 = new Regex(@"Step(\d) : (.+)");
             if (reval030.IsMatch(_root.Name))
             {
                 Match match = reval030.Match(_root.Name);
