@@ -12,6 +12,7 @@ namespace Tests.AutoUpdater
     public class UpdateProgramTests : IDisposable
     {
         const string Caption = "#281"; // StringTable.Get(281): the update program's title, a hidden string
+        const int MessageBoxWidth = 300; // the update window is 360 wide, its message boxes narrower
         readonly LocalHttpServer server = new LocalHttpServer();
         readonly string app = TempFolder.Create();
         static readonly DateTime Equal = new DateTime(2020, 1, 2, 3, 4, 5), Changed = new DateTime(2021, 5, 6, 7, 8, 9), Missing = new DateTime(2022, 1, 1, 10, 0, 0);
@@ -56,7 +57,7 @@ namespace Tests.AutoUpdater
             Assert.DoesNotContain("same.txt", server.Requests);
 
             // The main program's file name is hidden (#418): starting it fails into the updater's message box (#164).
-            Desktop.PressKey(Desktop.WaitForWindow(Caption, updater), "Return");
+            Desktop.PressKey(Desktop.WaitForWindow(Caption, updater, maxWidth: MessageBoxWidth), "Return");
             Assert.True(Desktop.WaitForExit(updater), "the update program did not end");
             Assert.Equal(0, updater.ExitCode);
         }
@@ -67,7 +68,7 @@ namespace Tests.AutoUpdater
             server.Files.Remove("product.xml");
             var updater = Desktop.StartProgram(app, "AutoUpdater.exe");
 
-            Desktop.PressKey(Desktop.WaitForWindow(Caption, updater), "Return");
+            Desktop.PressKey(Desktop.WaitForWindow(Caption, updater, maxWidth: MessageBoxWidth), "Return");
 
             Assert.True(Desktop.WaitForExit(updater), "the update program did not end");
             Assert.Equal(0, updater.ExitCode);

@@ -36,13 +36,13 @@ namespace Tests
                 .Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
-        /// <summary>The last shown window titled so, at least minWidth wide (a message box is narrower than a main window).</summary>
-        public static string WaitForWindow(string title, Process owner, int seconds = 30, int minWidth = 0)
+        /// <summary>The last shown window titled so, from minWidth to maxWidth wide (a message box is narrower than a main window).</summary>
+        public static string WaitForWindow(string title, Process owner, int seconds = 30, int minWidth = 0, int maxWidth = int.MaxValue)
         {
             var until = DateTime.Now.AddSeconds(seconds);
             while (DateTime.Now < until && !owner.HasExited)
             {
-                var found = Windows(title).Except(shownBefore[owner.Id]).Where(w => Width(w) >= minWidth).ToArray();
+                var found = Windows(title).Except(shownBefore[owner.Id]).Where(w => Width(w) >= minWidth && Width(w) <= maxWidth).ToArray();
                 if (found.Length > 0)
                     return found.Last();
                 Thread.Sleep(300);
