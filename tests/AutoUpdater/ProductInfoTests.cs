@@ -35,6 +35,25 @@ namespace Tests.AutoUpdater
         }
 
         [Fact]
+        public void MarkupInTextsAndWriteTimesBelowASecond_ReadBackTheSame()
+        {
+            string folder = TempFolder.Create(), source = Path.Combine(folder, "a & b.txt");
+            File.WriteAllText(source, "12345");
+            File.SetLastWriteTime(source, new DateTime(2020, 1, 2, 3, 4, 5, 678));
+            var product = new ProductInfo("EAS <시험>", Guid.NewGuid(), new Version(1, 0));
+            product.AddFile(new Patch.UpdateFileInfo(source, "a & b.txt").GetFileInfo());
+            product.AddChange(new ProductInfo.ChangeLog(new Version(1, 0), DateTime.Now, "<표> & 그림"));
+            string file = Path.Combine(TempFolder.Create(), "product.xml");
+
+            product.Save(file);
+            var loaded = new ProductInfo(file);
+
+            Assert.Equal("EAS <시험>", loaded.Name);
+            Assert.Equal("<표> & 그림", loaded.Changes.Single().Log);
+            Assert.False(loaded.Files.Single().NeedToUpdate(folder));
+        }
+
+        [Fact]
         public void NeedToUpdate_FollowsSizeTimeLocalFirstAndForce()
         {
             string folder = TempFolder.Create();

@@ -48,6 +48,29 @@ namespace Tests.AutoUpdater
         }
 
         [Fact]
+        public void AFileTheServerRefuses_FailsTheUploadAndNoProductFileListsIt()
+        {
+            string url = FtpRoot + "publish-" + Guid.NewGuid().ToString("N") + "/";
+            Ftp(url, WebRequestMethods.Ftp.MakeDirectory);
+            Ftp(url + "taken", WebRequestMethods.Ftp.MakeDirectory);
+            string local = Path.Combine(TempFolder.Create(), "a.txt");
+            File.WriteAllText(local, "first file");
+
+            var patch = new Patch("http://localhost/unused/", url, User, Password);
+            var done = new ManualResetEventSlim();
+            Exception failure = null;
+            patch.UpdateCompleted += (s, e) => done.Set();
+            patch.UpdateFailed += (s, e) => { failure = e.Exception; done.Set(); };
+            // A folder stands where the file would go, so the server refuses to store it.
+            patch.UpdateToServer(new Version(1, 0, 0, 0), new[] { new Patch.UpdateFileInfo(local, "taken") }, "새 기능");
+
+            Assert.True(done.Wait(TimeSpan.FromSeconds(60)), "the upload did not end");
+            Assert.IsType<WebException>(failure);
+            Assert.False(patch.IsUpdating);
+            Assert.Throws<ProductInfo.ProductFileNotFoundException>(() => new ProductInfo(url + "product.xml", User, Password));
+        }
+
+        [Fact]
         public void AWrongPasswordRaisesInvalidAccountException()
         {
             Assert.Throws<Patch.InvalidAccountException>(() => new Patch("http://localhost/unused/", FtpRoot, User, "wrong"));

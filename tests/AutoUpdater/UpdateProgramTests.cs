@@ -77,6 +77,24 @@ namespace Tests.AutoUpdater
         }
 
         [Fact]
+        public void AFileTheServerFailsToSend_EndsInTheUpdatersErrorAndIsNotStampedAsCurrent()
+        {
+            server.Files.Remove("changed.txt");
+            var updater = Desktop.StartProgram(app, "AutoUpdater.exe");
+
+            // The update's error, whose box the server's answer makes wider than the update window (360), then the
+            // updater's own message for the hidden program name (#164).
+            string error = Desktop.WaitForWindow(Caption, updater, minWidth: 361);
+            Desktop.PressKey(error, "Return");
+            WaitFor(() => !Desktop.Windows(Caption).Contains(error));
+            Desktop.PressKey(Desktop.WaitForWindow(Caption, updater, maxWidth: MessageBoxWidth), "Return");
+
+            Assert.True(Desktop.WaitForExit(updater), "the update program did not end");
+            Assert.NotEqual(Changed, File.GetLastWriteTime(Path.Combine(app, "changed.txt")));
+            Assert.DoesNotContain("missing.txt", server.Requests);
+        }
+
+        [Fact]
         public void Cancel_StopsAfterTheCurrentFileAndStartsNothing()
         {
             var fileAsked = new ManualResetEventSlim();

@@ -193,9 +193,9 @@ namespace AutoUpdater
                 //special case for self
                 if(Path.GetFileName(localFileName).Equals(PageStream.currentOutput, StringComparison.CurrentCultureIgnoreCase))
                 {
-                    // The running process's own file is resolved against the current working
-                    // directory, not the listed path and not necessarily the executable's folder.
-                    string assemblyLocation = Path.Combine(System.Environment.CurrentDirectory, Process.GetCurrentProcess().ProcessName + PackageEditor.CheckQueue(4115));
+                    // The running process's own file is resolved against the program's own folder,
+                    // not the listed path, however the program was started.
+                    string assemblyLocation = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Process.GetCurrentProcess().ProcessName + PackageEditor.CheckQueue(4115));
                     //Hash first
                     if (this.Hash != null)
                     {
@@ -252,6 +252,10 @@ namespace AutoUpdater
                 if (this.LocalFirst)
                 {
                     sb.AppendFormat(PackageEditor.CheckQueue(4267), this.LocalFirst);
+                }
+                if (this.Deleted)
+                {
+                    sb.AppendFormat(" {0}=\"{1}\"", PackageEditor.CheckQueue(4431), this.Deleted);
                 }
                 // The hash is written only when it is non-empty.
                 if (!string.IsNullOrEmpty(this.Hash))
@@ -446,9 +450,10 @@ namespace AutoUpdater
         public void CloseAddin(string path)
         {
             // FileMode.Create overwrites any existing file at this path.
-            var fs = new FileStream(path, FileMode.Create, FileAccess.Write);
-            this.WriteManifest(fs);
-            fs.Close();
+            using (var fs = new FileStream(path, FileMode.Create, FileAccess.Write))
+            {
+                this.WriteManifest(fs);
+            }
         }
 
         public bool CloseAddin(string url, string filename, string username, string password)
@@ -468,15 +473,17 @@ namespace AutoUpdater
             {
                 // The request stream must be closed before GetResponse, or the upload is not
                 // completed.
-                Stream stream = request.GetRequestStream();
-                this.WriteManifest(stream);
-                stream.Close();
+                using (Stream stream = request.GetRequestStream())
+                {
+                    this.WriteManifest(stream);
+                }
 
-                FtpWebResponse response = (FtpWebResponse)request.GetResponse();
-                response.Close();
-                // Success requires the ClosingData status. Every exception, including a failed
-                // connection or login, is reported as false.
-                return response.StatusCode == FtpStatusCode.ClosingData;
+                using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
+                {
+                    // Success requires the ClosingData status. Every exception, including a failed
+                    // connection or login, is reported as false.
+                    return response.StatusCode == FtpStatusCode.ClosingData;
+                }
             }
             catch (Exception)
             {
@@ -533,11 +540,11 @@ namespace AutoUpdater
             request.KeepAlive = false;
             try
             {
-                FtpWebResponse response = (FtpWebResponse)request.GetResponse();
-                Stream stream = response.GetResponseStream();
-                this.ReadManifest(stream);
-                stream.Close();
-                response.Close();
+                using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
+                using (Stream stream = response.GetResponseStream())
+                {
+                    this.ReadManifest(stream);
+                }
             }
             catch (WebException webEx)
             {

@@ -347,33 +347,43 @@ namespace AutoUpdater
                 }
                 else
                 {
-                    foreach (var entry in downloadedFiles)
+                    try
                     {
-                        var tempFile = entry.Item1;
-                        var downloadedFile = entry.Item2;
-
-                        // construct the path to the folder that holds the file 
-                        // and create folder if it does not exist
-                        string pathNode = downloadedFile.CloneBitmap(installPath);
-                        var directory = Path.GetDirectoryName(pathNode);
-                        if (!Directory.Exists(directory))
+                        foreach (var entry in downloadedFiles)
                         {
-                            Directory.CreateDirectory(directory);
+                            var tempFile = entry.Item1;
+                            var downloadedFile = entry.Item2;
+
+                            // construct the path to the folder that holds the file 
+                            // and create folder if it does not exist
+                            string pathNode = downloadedFile.CloneBitmap(installPath);
+                            var directory = Path.GetDirectoryName(pathNode);
+                            if (!Directory.Exists(directory))
+                            {
+                                Directory.CreateDirectory(directory);
+                            }
+
+                            // copy the local temp file to the installation directory
+                            File.Copy(tempFile, pathNode, true);
+
+                            // delete the local temporary download file
+                            File.Delete(tempFile);
+
+                            // force the access timestamp to match the downloaded file
+                            File.SetLastWriteTime(pathNode, downloadedFile.Modified);
                         }
-
-                        // copy the local temp file to the installation directory
-                        File.Copy(tempFile, pathNode, true);
-
-                        // delete the local temporary download file
-                        File.Delete(tempFile);
-
-                        // force the access timestamp to match the downloaded file
-                        File.SetLastWriteTime(pathNode, downloadedFile.Modified);
+                        // send after update event
+                        afterUpdating?.Invoke(this, new EventArgs());
                     }
-                    // send after update event
-                    afterUpdating?.Invoke(this, new EventArgs());
+                    catch (Exception exception)
+                    { // a file could not be put in place (locked or read-only) - let client know
+                        updatingError?.Invoke(this, new EmulatorFactory(exception));
+                    }
                 }
 
+                // delete the temporary download files that were not put in place
+                foreach (var entry in downloadedFiles)
+                    File.Delete(entry.Item1);
                 downloadedFiles.Clear();
                 filesDone = 0;
                 filesTotal = 0;
@@ -419,7 +429,7 @@ namespace AutoUpdater
                 throw new WebException(PackageEditor.CheckQueue(619));
 
             if (Product.Version > version)
-                throw new ArgumentNullException(PackageEditor.CheckQueue(674));
+                throw new ArgumentException(PackageEditor.CheckQueue(674), nameof(version));
 
             // set new version number
             Product.Version = version;
@@ -589,11 +599,11 @@ namespace AutoUpdater
         {
             try
             {
-                var webResponse = (FtpWebResponse)request.GetResponse();
-                var streamReader = new StreamReader(webResponse.GetResponseStream());
-                streamReader.ReadToEnd();
-                streamReader.Close();
-                webResponse.Close();
+                using (var webResponse = (FtpWebResponse)request.GetResponse())
+                using (var streamReader = new StreamReader(webResponse.GetResponseStream()))
+                {
+                    streamReader.ReadToEnd();
+                }
                 return true;
             }
             catch (WebException exception)
@@ -601,6 +611,7 @@ namespace AutoUpdater
                 if (!(exception.Response is FtpWebResponse response))
                     return false;
                 var status = response.StatusCode;
+                response.Close();
 
                 if (status == FtpStatusCode.NotLoggedIn)
                 {
@@ -661,6 +672,16 @@ namespace AutoUpdater
         {
             try
             {
+                // a cancel by the user ends the update; a failed transfer is an error
+                if (e.Cancelled)
+                {
+                    File.Delete(tempFileName);
+                    DownloadNext();
+                    return;
+                }
+                if (e.Error != null)
+                    throw new ApplicationException(e.Error.Message, e.Error);
+
                 // check the download for integrity
                 var newFile = new FileInfo(tempFileName);
                 if (newFile.Length != currentDownload.Size)
@@ -685,9 +706,11 @@ namespace AutoUpdater
                 // send event
                 updatingError?.Invoke(this, new EmulatorFactory(exception));
 
-                // cancel update
+                // cancel update, and end it
+                File.Delete(tempFileName);
                 webClient.CancelAsync();
                 cancelled = true;
+                DownloadNext();
             }
         }
 
@@ -699,6 +722,25 @@ namespace AutoUpdater
 
         private void OnUploadFileCompleted(object sender, UploadFileCompletedEventArgs e)
         {
+            // a cancelled upload is not recorded; UploadNext saves the product with what was uploaded
+            if (e.Cancelled)
+            {
+                UploadNext();
+                return;
+            }
+            // a failed upload is not recorded and ends the upload, as the other upload errors do
+            if (e.Error != null)
+            {
+                updatingError?.Invoke(this, new EmulatorFactory(e.Error));
+                currentUpload = null;
+                filesDone = 0;
+                filesTotal = 0;
+                uploadQueue = null;
+                cancelled = false;
+                IsUpdating = false;
+                return;
+            }
+
             var file = OpenTextFile(currentUpload);
             if (file == null)
             {

@@ -309,6 +309,21 @@ namespace MelvoVik
 
 		private void OnDownload_FileCompleted(object sender, AsyncCompletedEventArgs e)
 		{
+            // A failed download is not stamped as current, and it ends the update as the other errors do.
+            if (e.Error != null)
+            {
+                if (UpdateFailed != null)
+                    UpdateFailed(this, new UpdateFailedArgs(e.Error));
+
+                c_currentFile      = 0;
+                c_totalFiles       = 0;
+                c_downloadingFile  = null;
+                c_downloadFiles    = null;
+                c_cancelAsked      = false;
+                IsUpdating         = false;
+                return;
+            }
+
             File.SetLastWriteTime(c_downloadingFile.GetFullPath(c_toFullUrl), c_downloadingFile.Modified);
 
             c_currentFile++;
@@ -323,7 +338,7 @@ namespace MelvoVik
 				throw new WebException("Invalid Login/Password");
 
             if (Product.Version > _version)
-                throw new ArgumentNullException("New version is lower than last version");
+                throw new ArgumentException("New version is lower than last version", "_version");
 
             Product.Version = _version;
 
@@ -438,6 +453,22 @@ namespace MelvoVik
 
 		private void OnUpload_FileCompleted(object sender, UploadFileCompletedEventArgs e)
 		{
+            // A failed upload is not added to the product, and it ends the upload as the other errors do.
+            if (e.Error != null)
+            {
+                if (UpdateFailed != null)
+                    UpdateFailed(this, new UpdateFailedArgs(e.Error));
+
+                c_uploadingFile    = null;
+
+                c_currentFile      = 0;
+                c_totalFiles       = 0;
+                c_uploadFiles      = null;
+                c_cancelAsked      = false;
+                IsUpdating         = false;
+                return;
+            }
+
 			// Check if the file exist
             var fileInfo = FindFileInfoInProduct(c_uploadingFile);
 
@@ -493,13 +524,11 @@ namespace MelvoVik
 		{
 			try
 			{
-                FtpWebResponse response = _request.GetResponse() as FtpWebResponse;
-
-				var reader = new StreamReader(response.GetResponseStream());
-				var data   = reader.ReadToEnd();
-
-				reader.Close();
-                response.Close();
+                using (FtpWebResponse response = _request.GetResponse() as FtpWebResponse)
+                using (var reader = new StreamReader(response.GetResponseStream()))
+                {
+                    var data = reader.ReadToEnd();
+                }
 
 				return true;
 			}
@@ -511,6 +540,7 @@ namespace MelvoVik
                     return false;
 
 				FtpStatusCode status = response.StatusCode;
+                response.Close();
 
 				switch (status)
 				{

@@ -5,6 +5,7 @@ using System.Xml;
 using System.IO;
 using System.Net;
 using System.Collections;
+using System.Security;
 
 namespace MelvoVik
 {
@@ -55,7 +56,7 @@ namespace MelvoVik
             internal void WriteEntry(StreamWriter rsw)
             {
                 StringBuilder sb = new StringBuilder();
-                sb.AppendFormat("<File Bytes=\"{0}\" Modified=\"{1}\"", Size, Modified);
+                sb.AppendFormat("<File Bytes=\"{0}\" Modified=\"{1:o}\"", Size, Modified);
 
                 if (Root != RootDirectory.Local)
                 {
@@ -72,7 +73,7 @@ namespace MelvoVik
                     sb.AppendFormat(" Local=\"{0}\"", LocalFirst);
                 }
 
-                sb.AppendFormat(">{0}</File>", Name);
+                sb.AppendFormat(">{0}</File>", SecurityElement.Escape(Name));
 
                 rsw.WriteLine(sb.ToString());
             }
@@ -142,7 +143,7 @@ namespace MelvoVik
 
                 if (Path.GetFileName(fullpath).Equals(Patch.PatchFilename, StringComparison.CurrentCultureIgnoreCase))
                 {
-                    System.IO.FileInfo pfi = new System.IO.FileInfo(Path.Combine(Environment.CurrentDirectory, System.Diagnostics.Process.GetCurrentProcess().ProcessName + ".exe"));
+                    System.IO.FileInfo pfi = new System.IO.FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, System.Diagnostics.Process.GetCurrentProcess().ProcessName + ".exe"));
 
                     return ((pfi.LastWriteTime != Modified) || (pfi.Length != Size));
                 }
@@ -202,7 +203,7 @@ namespace MelvoVik
 
             internal void WriteEntry(StreamWriter rsw)
             {
-                rsw.WriteLine(string.Format("<Change Version=\"{0}\" Updated=\"{1}\">{2}</Change>", Version, UpdatedTime, Log));
+                rsw.WriteLine(string.Format("<Change Version=\"{0}\" Updated=\"{1:o}\">{2}</Change>", Version, UpdatedTime, SecurityElement.Escape(Log)));
             }
         }
         // 製品ファイルが見つからない
@@ -319,11 +320,10 @@ namespace MelvoVik
         // ファイルに保存
         public void Save(string _filename)
         {
-            FileStream fs = new FileStream(_filename, FileMode.Create, FileAccess.Write);
-
-            SaveToStream(fs);
-
-            fs.Close();
+            using (FileStream fs = new FileStream(_filename, FileMode.Create, FileAccess.Write))
+            {
+                SaveToStream(fs);
+            }
         }
 
         // FTP を使用してサーバーに保存
@@ -343,17 +343,15 @@ namespace MelvoVik
 
             try
             {
-                Stream requestStream = ftpRequest.GetRequestStream();
+                using (Stream requestStream = ftpRequest.GetRequestStream())
+                {
+                    SaveToStream(requestStream);
+                }
 
-                SaveToStream(requestStream);
-
-                requestStream.Close();
-
-                FtpWebResponse ftpResponse = (FtpWebResponse)ftpRequest.GetResponse();
-
-                ftpResponse.Close();
-
-                return (ftpResponse.StatusCode == FtpStatusCode.ClosingData);
+                using (FtpWebResponse ftpResponse = (FtpWebResponse)ftpRequest.GetResponse())
+                {
+                    return (ftpResponse.StatusCode == FtpStatusCode.ClosingData);
+                }
             }
             catch (Exception)
             {
@@ -408,13 +406,11 @@ namespace MelvoVik
 
             try
             {
-                FtpWebResponse ftpResponse = (FtpWebResponse)ftpRequest.GetResponse();
-                Stream responseStream = ftpResponse.GetResponseStream();
-
-                Load(responseStream);
-
-                responseStream.Close();
-                ftpResponse.Close();
+                using (FtpWebResponse ftpResponse = (FtpWebResponse)ftpRequest.GetResponse())
+                using (Stream responseStream = ftpResponse.GetResponseStream())
+                {
+                    Load(responseStream);
+                }
             }
             catch (WebException ex)
             {
@@ -441,7 +437,7 @@ namespace MelvoVik
 
             sw.WriteLine(@"<?xml version=""1.0"" encoding=""utf-8"" ?>");
             sw.WriteLine(@"<ProductInfo>");
-            sw.WriteLine(string.Format(@"  <Name>{0}</Name>", Name));
+            sw.WriteLine(string.Format(@"  <Name>{0}</Name>", SecurityElement.Escape(Name)));
             sw.WriteLine(string.Format(@"  <GUID>{0}</GUID>", GUID));
             sw.WriteLine(string.Format(@"  <Version>{0}</Version>", Version.ToString()));
             sw.WriteLine(@"  <FileList>");
