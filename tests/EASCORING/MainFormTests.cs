@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -48,6 +49,42 @@ namespace Tests.EASCORINGTests
                 Assert.True(excel.Visible);
                 Assert.EndsWith("sample1.#5307", excel.Workbooks[1].FullName);
             }
+        }
+
+        [Fact]
+        public void AForceCheck_NamesItsTargetFile_AndOneThatThrowsEndsInTheWarning()
+        {
+            using (MainForm form = Open())
+            {
+                ForceCheck(form, SampleExam.Answer("학생.xlsx"));
+
+                Assert.Equal("학생.xlsx", Field<Label>(form, "lblFilename").Text);
+                Assert.Equal("100#5265", Field<Label>(form, "lblScore").Text);
+
+                string broken = Path.Combine(TempFolder.Create(), "broken.xlsx");
+                File.WriteAllText(broken, "no workbook");
+                ForceCheck(form, broken);
+
+                Assert.True(Field<Panel>(form, "panelWarning").Visible);
+                Assert.False(form.IsShowResult);
+            }
+        }
+
+        /// <summary>Scores the file against the sample exam's check data and model answer, as the force-check panel does.</summary>
+        static void ForceCheck(MainForm form, string target)
+        {
+            string data = Path.Combine(TempFolder.Create(), "sample1.xml");
+            using (var zip = Ionic.Zip.ZipFile.Read(SampleExam.Package))
+            using (var file = File.Create(data))
+                zip["sample1.xml"].Extract(file);
+            Type type = typeof(MainForm).GetNestedType("ForceCheckParam", BindingFlags.NonPublic);
+            object param = Activator.CreateInstance(type);
+            type.GetProperty("Name").SetValue(param, SampleExam.Name);
+            type.GetProperty("SourceFilePath").SetValue(param, SampleExam.Answer("model.xlsx"));
+            type.GetProperty("TargetFilePath").SetValue(param, target);
+            type.GetProperty("CheckData").SetValue(param, new CheckData(data));
+            Call(form, "BeginForceCheck", param);
+            WaitWhileChecking(form);
         }
 
         static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNode node)

@@ -27,7 +27,7 @@ namespace Tests.EASCORINGTests
         {
             Assert.Equal("\t<exam key=\"examno\" value=\"12\"/>", ExamLine(Report.ToXMLString(Result("#12 :엑셀", "CHECK"))));
             Assert.Equal("\t<exam key=\"reset_listno\" value=\"27\"/>", ExamLine(Report.ToXMLString(Result("no=27 목록 시험", "#3291"))));
-            Assert.Equal("\t<exam key=\"reset_step\" value=\"1\" || name=\"엑셀 기본 연습\"/>", ExamLine(Report.ToXMLString(Result(SampleExam.Name, "#3291"))));
+            Assert.Equal("\t<exam key=\"reset_step\" value=\"1\" name=\"엑셀 기본 연습\"/>", ExamLine(Report.ToXMLString(Result(SampleExam.Name, "#3291"))));
 
             string file = Path.Combine(TempFolder.Create(), "report.xml");
             Report.ToXMLFile(file, Result("#3 :x", "CHECK"));

@@ -237,38 +237,37 @@ namespace EASCORING
 
       Program.SendGATracking(Const.GA_CATEGORY_CHECK, Const.GA_ACTION_SCR_TREE_SAVEREPORT_CLICK);
 
-      StreamWriter sw = new StreamWriter(new FileStream(saveFileDialog.FileName, FileMode.Create, FileAccess.Write));
-
-      sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT"), c8b660d845195811cdadf70410b8cb3bf.Name));
-      sw.WriteLine(new string('=', 60));
-      sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT2"), Path.GetFileName(c74b71af58e5a67aeb74eaea1692de165)));
-      sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT3"), c8b660d845195811cdadf70410b8cb3bf.Score, (c8b660d845195811cdadf70410b8cb3bf.Score >= 70 ? Lang.GetString("UI_FILE_CONTENT4") : Lang.GetString("UI_FILE_CONTENT5"))));
-      sw.WriteLine(new string('=', 60));
-
-      foreach (CheckResultItem item in c8b660d845195811cdadf70410b8cb3bf.Children)
+      using (StreamWriter sw = new StreamWriter(new FileStream(saveFileDialog.FileName, FileMode.Create, FileAccess.Write)))
       {
-        foreach (CheckResultItem traversalItem in item.Traversal)
+        sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT"), c8b660d845195811cdadf70410b8cb3bf.Name));
+        sw.WriteLine(new string('=', 60));
+        sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT2"), Path.GetFileName(c74b71af58e5a67aeb74eaea1692de165)));
+        sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT3"), c8b660d845195811cdadf70410b8cb3bf.Score, (c8b660d845195811cdadf70410b8cb3bf.Score >= 70 ? Lang.GetString("UI_FILE_CONTENT4") : Lang.GetString("UI_FILE_CONTENT5"))));
+        sw.WriteLine(new string('=', 60));
+
+        foreach (CheckResultItem item in c8b660d845195811cdadf70410b8cb3bf.Children)
         {
-          string prefix = new string('　', traversalItem.Depth - 2) + ((traversalItem.Depth > 2) ? "-" : string.Empty);
-          string isCorrect = (traversalItem.HasChild == true) ? string.Empty : ((traversalItem.IsCorrect == true) ? string.Empty : "\t★");
-          string scoreText = (traversalItem.IsConditionResult == true) ? string.Empty : string.Format("\t{0} / {1}", traversalItem.Score, traversalItem.MaxScore);
-          sw.WriteLine(string.Format("{0}{1}{2}{3}", prefix, traversalItem.Name, scoreText, isCorrect));
-
-          if (traversalItem.IsCorrect == false)
+          foreach (CheckResultItem traversalItem in item.Traversal)
           {
-            if (string.IsNullOrEmpty(traversalItem.Description) == false)
-            {
-              string inedent = new string('　', traversalItem.Depth);
-              string description = inedent + traversalItem.Description.Replace(Environment.NewLine, Environment.NewLine + inedent);
+            string prefix = new string('　', traversalItem.Depth - 2) + ((traversalItem.Depth > 2) ? "-" : string.Empty);
+            string isCorrect = (traversalItem.HasChild == true) ? string.Empty : ((traversalItem.IsCorrect == true) ? string.Empty : "\t★");
+            string scoreText = (traversalItem.IsConditionResult == true) ? string.Empty : string.Format("\t{0} / {1}", traversalItem.Score, traversalItem.MaxScore);
+            sw.WriteLine(string.Format("{0}{1}{2}{3}", prefix, traversalItem.Name, scoreText, isCorrect));
 
-              sw.WriteLine(description);
-              sw.WriteLine();
+            if (traversalItem.IsCorrect == false)
+            {
+              if (string.IsNullOrEmpty(traversalItem.Description) == false)
+              {
+                string inedent = new string('　', traversalItem.Depth);
+                string description = inedent + traversalItem.Description.Replace(Environment.NewLine, Environment.NewLine + inedent);
+
+                sw.WriteLine(description);
+                sw.WriteLine();
+              }
             }
           }
         }
       }
-
-      sw.Close();
     }
 
     void TsslbHelpDocClick(object sender, EventArgs e)

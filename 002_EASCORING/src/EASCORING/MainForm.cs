@@ -221,8 +221,9 @@ namespace EASCORING
 
 		private void BeginForceCheck(ForceCheckParam param)
 		{
-			// Same ordering as BeginScoreDocument: the progress overlay and the busy flag come up
-			// before the worker starts.
+			// Same ordering as BeginScoreDocument: EndScoreDocument reads TargetFile, and the progress
+			// overlay and the busy flag come up before the worker starts.
+			TargetFile = param.TargetFilePath;
 			IsChecking = true;
 			forceChecker.RunWorkerAsync(param);
 		}
@@ -301,7 +302,9 @@ namespace EASCORING
 
 		private void onForceCheckEnd(object sender, RunWorkerCompletedEventArgs e)
 		{
-			Dictionary<string, object> dic = e.Result as Dictionary<string, object>;
+			// CheckForce catches nothing: a check that threw has no result, and its message is the warning.
+			Dictionary<string, object> dic = e.Error == null ? e.Result as Dictionary<string, object>
+				: new Dictionary<string, object> { { DialogContext.CheckQueue(3420), (e.Error.InnerException ?? e.Error).Message } };
 
 			CheckResultItem result = dic.ContainsKey(DialogContext.CheckQueue(3407)) ? dic[DialogContext.CheckQueue(3407)] as CheckResultItem : null;
 			string x               = dic.ContainsKey(DialogContext.CheckQueue(3420)) ? dic[DialogContext.CheckQueue(3420)] as string : null;
@@ -800,46 +803,45 @@ namespace EASCORING
 
 			Program.TrackEvent(DialogContext.CheckQueue(2951), DialogContext.CheckQueue(4896));
 
-			StreamWriter writer = new StreamWriter(new FileStream(dialog.FileName, FileMode.Create, FileAccess.Write));
-
-			writer.WriteLine(string.Format(DialogContext.CheckQueue(4917), TargetResult.Name));
-			writer.WriteLine(new string('=', 60));
-			writer.WriteLine(string.Format(DialogContext.CheckQueue(4934), Path.GetFileName(TargetFile)));
-			// The pass threshold of 70 must match the one in EndScoreDocument, so the report and
-			// the result picture agree.
-			writer.WriteLine(string.Format(DialogContext.CheckQueue(4949), TargetResult.Score, TargetResult.Score >= 70 ? DialogContext.CheckQueue(4983) : DialogContext.CheckQueue(4976)));
-			writer.WriteLine(new string('=', 60));
-
-			foreach (CheckResultItem child in TargetResult.Children)
+			using (StreamWriter writer = new StreamWriter(new FileStream(dialog.FileName, FileMode.Create, FileAccess.Write)))
 			{
-				foreach (CheckResultItem item in child.Traversal)
+				writer.WriteLine(string.Format(DialogContext.CheckQueue(4917), TargetResult.Name));
+				writer.WriteLine(new string('=', 60));
+				writer.WriteLine(string.Format(DialogContext.CheckQueue(4934), Path.GetFileName(TargetFile)));
+				// The pass threshold of 70 must match the one in EndScoreDocument, so the report and
+				// the result picture agree.
+				writer.WriteLine(string.Format(DialogContext.CheckQueue(4949), TargetResult.Score, TargetResult.Score >= 70 ? DialogContext.CheckQueue(4983) : DialogContext.CheckQueue(4976)));
+				writer.WriteLine(new string('=', 60));
+
+				foreach (CheckResultItem child in TargetResult.Children)
 				{
-					// Indentation uses ideographic spaces, one per level below 2. Depth 2 gives no
-					// indent and no marker; Depth 4 gives two spaces plus the 4988 marker. Depth
-					// must be at least 2, or the count is negative and the string constructor
-					// throws.
-					string depth   = new string('　', item.Depth - 2) + (item.Depth > 2 ? DialogContext.CheckQueue(4988) : string.Empty);
-					// Only incorrect leaves get the 4991 mark. Groups are never marked, and
-					// condition results show no score column.
-					string result  = item.HasChild ? string.Empty : (item.IsCorrect ? string.Empty : DialogContext.CheckQueue(4991));
-					string score   = item.IsConditionResult ? string.Empty : string.Format(DialogContext.CheckQueue(4994), item.Score, item.MaxScore);
-
-					writer.WriteLine(string.Format(DialogContext.CheckQueue(5013), depth, item.Name, score, result));
-
-					if (!item.IsCorrect && !string.IsNullOrEmpty(item.Description))
+					foreach (CheckResultItem item in child.Traversal)
 					{
-						string tab = new string('　', item.Depth);
-						// The indent is inserted at the start and after every 5044 occurrence, so
-						// each segment of a multi-part description lines up at Depth spaces.
-						string description = tab + item.Description.Replace(DialogContext.CheckQueue(5044), DialogContext.CheckQueue(5044) + tab);
+						// Indentation uses ideographic spaces, one per level below 2. Depth 2 gives no
+						// indent and no marker; Depth 4 gives two spaces plus the 4988 marker. Depth
+						// must be at least 2, or the count is negative and the string constructor
+						// throws.
+						string depth   = new string('　', item.Depth - 2) + (item.Depth > 2 ? DialogContext.CheckQueue(4988) : string.Empty);
+						// Only incorrect leaves get the 4991 mark. Groups are never marked, and
+						// condition results show no score column.
+						string result  = item.HasChild ? string.Empty : (item.IsCorrect ? string.Empty : DialogContext.CheckQueue(4991));
+						string score   = item.IsConditionResult ? string.Empty : string.Format(DialogContext.CheckQueue(4994), item.Score, item.MaxScore);
 
-						writer.WriteLine(description);
-						writer.WriteLine();
+						writer.WriteLine(string.Format(DialogContext.CheckQueue(5013), depth, item.Name, score, result));
+
+						if (!item.IsCorrect && !string.IsNullOrEmpty(item.Description))
+						{
+							string tab = new string('　', item.Depth);
+							// The indent is inserted at the start and after every 5044 occurrence, so
+							// each segment of a multi-part description lines up at Depth spaces.
+							string description = tab + item.Description.Replace(DialogContext.CheckQueue(5044), DialogContext.CheckQueue(5044) + tab);
+
+							writer.WriteLine(description);
+							writer.WriteLine();
+						}
 					}
 				}
 			}
-
-			writer.Close();
 		}
 
 		private void GoQnA(object sender, EventArgs e)

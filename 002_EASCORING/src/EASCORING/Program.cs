@@ -240,17 +240,19 @@ namespace EASCORING
         /// </summary>
         static private Boolean UpdateAutoUpdater()
         {
-            if (File.Exists(AutoUpdaterFilename))
+            // Both files are beside the program, however it was started.
+            var folder = CurrentDirectory + ObnoMex.DialogContext.CheckQueue(232);
+            if (File.Exists(folder + AutoUpdaterFilename))
             {
                 Process[] p = Process.GetProcessesByName(ObnoMex.DialogContext.CheckQueue(209));
                 if (p.Length > 0) // 이미 존재하면
                 {
                     p[0].WaitForExit();
                 }
-                File.Delete(ProcessName);
-                File.Copy(AutoUpdaterFilename, ProcessName);
-                File.Delete(AutoUpdaterFilename);
-                var filename = CurrentDirectory + ObnoMex.DialogContext.CheckQueue(232) + ProcessName;
+                File.Delete(folder + ProcessName);
+                File.Copy(folder + AutoUpdaterFilename, folder + ProcessName);
+                File.Delete(folder + AutoUpdaterFilename);
+                var filename = folder + ProcessName;
                 if (!File.Exists(filename))
                 {
                     throw new FileNotFoundException(ObnoMex.DialogContext.CheckQueue(235));

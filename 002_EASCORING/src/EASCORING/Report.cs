@@ -3,6 +3,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 using System.IO;
+using System.Security;
 
 namespace EASCORING
 {
@@ -52,7 +53,7 @@ namespace EASCORING
                 Match match = reval010.Match(_root.Name);
 
                 string key = (flag == "CHECK") ? Program.XML_EXAM_KEY_1 : Program.XML_RESET_EXAM_KEY_1;
-                string value = string.Format(" value=\"{0}\"", match.Groups[1].Value);
+                string value = string.Format(" value=\"{0}\"", SecurityElement.Escape(match.Groups[1].Value));
                 return string.Format(XML_INFO_EXAM, key, value);
             }
             #endregion // 문제 목록을 EAS로 보낼 때
@@ -63,7 +64,7 @@ namespace EASCORING
                 Match match = reval020.Match(_root.Name);
 
                 string key = (flag == "CHECK") ? Program.XML_EXAM_KEY_2 : Program.XML_RESET_EXAM_KEY_2;
-                string value = string.Format(" value=\"{0}\"", match.Groups[2].Value);
+                string value = string.Format(" value=\"{0}\"", SecurityElement.Escape(match.Groups[2].Value));
                 return string.Format(XML_INFO_EXAM, key, value);
             }
             #endregion // 문제 목록에서 받을 때
@@ -84,7 +85,7 @@ namespace EASCORING
                     examname = examname.Substring(0, examname.Length - 1).Trim();
                 }
 
-                string value = string.Format(" value=\"{0}\" || name=\"{1}\"", match.Groups[1].Value, examname);
+                string value = string.Format(" value=\"{0}\" name=\"{1}\"", match.Groups[1].Value, SecurityElement.Escape(examname));
                 return string.Format(XML_INFO_EXAM, key, value);
             }
             #endregion // 응시테스트 선택에서 받을 때
@@ -101,7 +102,7 @@ namespace EASCORING
                     examname = examname.Substring(0, examname.Length - 1).Trim();
                 }
 
-                string value = string.Format(" value=\"{0}\" || name=\"{1}\"", match.Groups[1].Value, examname);
+                string value = string.Format(" value=\"{0}\" name=\"{1}\"", match.Groups[1].Value, SecurityElement.Escape(examname));
                 return string.Format(XML_INFO_EXAM, key, value);
             }
             #endregion // 시험버전 수정에서 받을 때
@@ -156,16 +157,16 @@ namespace EASCORING
         public static void ToXMLFile(string _filename, CheckResultItem _root)
         {
             // FileMode.Create truncates an existing file before the report is built, so an
-            // exception from ToXMLString leaves it empty. Encoding.UTF8 writes a byte order mark.
-            StreamWriter sw = new StreamWriter(
+            // exception from ToXMLString leaves it empty (and closed). Encoding.UTF8 writes a byte order mark.
+            using (StreamWriter sw = new StreamWriter(
                             new FileStream(
                                 _filename,
                                 FileMode.Create,
                                 FileAccess.Write),
-                            Encoding.UTF8);
-
-            sw.Write(ToXMLString(_root));
-            sw.Close();
+                            Encoding.UTF8))
+            {
+                sw.Write(ToXMLString(_root));
+            }
         }
         
         /// <summary>
@@ -180,7 +181,7 @@ namespace EASCORING
         {
             // IsCorrect is written as "True" or "False". Nested indexes join positions with '-',
             // e.g. "2-1" is the first child of the second top-level item.
-            _sb.AppendLine(string.Format(XML_INFO_DATA_PARTITION, _index, _name, _ritem.IsCorrect.ToString()));
+            _sb.AppendLine(string.Format(XML_INFO_DATA_PARTITION, _index, SecurityElement.Escape(_name), _ritem.IsCorrect.ToString()));
 
             // [try001] 하위 항목의 결과 출력
             int idx2 = 1;
@@ -188,7 +189,7 @@ namespace EASCORING
             foreach (var item in _ritem.Children)
             {
                 // [06] [CheckResultItem 전용] 항목별 XML 문자열 만들기
-                recu_GetReportXMLString(_sb, item, _index + "-" + idx2.ToString(), _ritem.Name + "-" + item.Name);
+                recu_GetReportXMLString(_sb, item, _index + "-" + idx2.ToString(), _name + "-" + item.Name);
 
                 ++idx2; // 하위 항목 인덱스 증가
             }
