@@ -39,8 +39,7 @@ namespace AccessCM2007.CheckObject
                 string err = string.Empty; // 오류 메시지
                 string prefix = string.Empty; // 이벤트 접두어 - 이벤트 프로시저일 때는 이를 빼고 (0)을 붙이면 된다. 이렇게 하지 않으면 엑세스가 이벤트 프로시저를 실행하는 오류가 발생할 수 있다.
                 // For BeforeUpdate, OnExit and OnDblClick, "(0)" is appended to the callee, so
-                // callee "X" runs as "X(0)". Once the model side clears prefix, it stays empty for
-                // the student run as well.
+                // callee "X" runs as "X(0)". Each side drops it for an expression of its own.
                 switch (evntName)
                 {
                     case "BeforeUpdate":
@@ -83,8 +82,7 @@ namespace AccessCM2007.CheckObject
                     string calleeStr = typeof(ACMControl).GetProperty(evntName).GetValue(srcControl, null) as string;
                     if (string.IsNullOrEmpty(calleeStr) == true)
                         throw new InvalidCheckDataException(string.Format(EXCEPTION_MSG_NO_SOURCE_EVENT, ctrlName, evntName));
-                    if (AccessCM.IsNotEventProcedure(calleeStr) == true)
-                        prefix = string.Empty;
+                    string srcPrefix = AccessCM.IsNotEventProcedure(calleeStr) == true ? string.Empty : prefix;
 
                     Microsoft.Office.Interop.Access.Module module = null;
                     try
@@ -108,7 +106,7 @@ namespace AccessCM2007.CheckObject
                     // second run with changed code: text matching '= name "' becomes `='" & name &
                     // "'"`. Example: "WHERE id=X" in a string becomes "WHERE id='" & X & "'", so
                     // X's value is concatenated in at run time.
-                    if (AccessCM.RunEvent(src.Application, module, calleeStr + prefix, out err) == true)
+                    if (AccessCM.RunEvent(src.Application, module, calleeStr + srcPrefix, out err) == true)
                     {
                         Regex reg = new Regex("개체에 \\'(.+)\\' 자동화 개체가 없습니다.");
                         Match m = reg.Match(err);
@@ -118,8 +116,8 @@ namespace AccessCM2007.CheckObject
 
                         string objName = m.Groups[1].Value;
                         // 이벤트 모듈 코드를 수정하여 컨트롤을 없는 변수에서 직접 값을 가져온다.
-                        if (AccessCM.RunEventWithCodeChange(src.Application, module, calleeStr + prefix,
-                            new Regex(string.Format("=\\s*{0}\\s*\"", objName), RegexOptions.IgnoreCase), // ""로 대체하는 것은 문제가 생기니 일단 무시.
+                        if (AccessCM.RunEventWithCodeChange(src.Application, module, calleeStr + srcPrefix,
+                            new Regex(string.Format("=\\s*{0}\\s*\"", Regex.Escape(objName)), RegexOptions.IgnoreCase), // ""로 대체하는 것은 문제가 생기니 일단 무시.
                             string.Format("='\" & {0} & \"'\"", objName), out err) == true)
                             throw new InvalidCheckDataException(string.Format(EXCEPTION_MSG_SOURCE_EVENT_ERROR, ctrlName, evntName, err));
                     }
@@ -152,7 +150,6 @@ namespace AccessCM2007.CheckObject
                     string calleeStr = typeof(ACMControl).GetProperty(evntName).GetValue(destControl, null) as string;
                     if(string.IsNullOrEmpty(calleeStr) == true)
                         throw new CheckException(string.Format(EXCEPTION_MSG_NO_EVENT, ctrlName, evntName));
-                    // prefix may already be empty from the model side.
                     if (AccessCM.IsNotEventProcedure(calleeStr) == true)
                         prefix = string.Empty;
 
@@ -182,7 +179,7 @@ namespace AccessCM2007.CheckObject
                         string objName = m.Groups[1].Value;
                         // 이벤트 모듈 코드를 수정하여 컨트롤을 없는 변수에서 직접 값을 가져온다.
                         if (AccessCM.RunEventWithCodeChange(dest.Application, module, calleeStr + prefix,
-                            new Regex(string.Format("=\\s*{0}\\s*\"", objName), RegexOptions.IgnoreCase), // ""로 대체하는 것은 문제가 생기니 일단 무시.
+                            new Regex(string.Format("=\\s*{0}\\s*\"", Regex.Escape(objName)), RegexOptions.IgnoreCase), // ""로 대체하는 것은 문제가 생기니 일단 무시.
                             string.Format("='\" & {0} & \"'\"", objName), out err) == true)
                             throw new CheckException(string.Format(EXCEPTION_MSG_EVENT_ERROR, ctrlName, evntName, err));
                     }

@@ -88,9 +88,8 @@ namespace AccessCM2007.CheckObject
                     if (ue.Message.Contains("매개 변수") == true)
                     {
                         // A COM error mentioning "매개 변수" is retried from the untranslated SQL,
-                        // with each "=[...]" replaced by "=1". ".+" is greedy and stops only at a
-                        // line end, so "x=[a] AND y=[b]" on one line becomes "x=1".
-                        Regex rx = new Regex("=\\[.+\\]", RegexOptions.Multiline);
+                        // with each "=[...]" replaced by "=1", so "x=[a] AND y=[b]" becomes "x=1 AND y=1".
+                        Regex rx = new Regex("=\\[.+?\\]", RegexOptions.Multiline);
                         try
                         {
                             string srcSql = rx.Replace(srcQuery.SQL, "=1");
@@ -182,7 +181,7 @@ namespace AccessCM2007.CheckObject
 
                 // 쿼리에 입력된 '='칸으로 시작하는 사용자 입력 파라메터(정답이라고 가정)에 대해 지정된 값의 매칭을 수행한다.
                 // inardef 3-2
-                Regex pattern = new Regex(string.Format("=\\s*{0}", param1[0].Replace("[", "\\[").Replace("]", "\\]")),
+                Regex pattern = new Regex(string.Format("=\\s*{0}", Regex.Escape(param1[0])),
                     RegexOptions.Multiline | RegexOptions.ECMAScript);
                 _query = pattern.Replace(_query, "=" + param1[1]); // 지정된 값으로 변경한다.
 

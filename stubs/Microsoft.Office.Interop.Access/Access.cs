@@ -10,9 +10,10 @@
 // Object names match without regard to case, as in Access; a file that is no SQLite database raises the
 // COMException Access raises for a database it does not recognise.
 // SQL runs in SQLite; a name SQLite does not know raises the COMException Access raises for a missing parameter.
-// VBA is not run: a procedure or expression "runs" when a module holds it, and then only the statements
-// DoCmd.RunSQL "..." and CurrentDb.Execute "..." of its body are carried out (in SQLite); a missing one raises
-// the COMException Access raises. Nothing is shown on screen.
+// VBA is not run: a procedure or expression "runs" when a module holds it and it is given as many arguments as it
+// takes, and then only the statements DoCmd.RunSQL "..." and CurrentDb.Execute "..." of its body are carried out
+// (in SQLite); a missing one, or a wrong number of arguments, raises the COMException Access raises. Nothing is
+// shown on screen.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -96,7 +97,7 @@ namespace Microsoft.Office.Interop.Access
             int dot = Procedure.LastIndexOf('.');
             string moduleName = dot > 0 ? Procedure.Substring(0, dot) : null, name = Procedure.Substring(dot + 1);
             foreach (string module in Rows("SELECT type, name FROM AccessObjects WHERE module IS NOT NULL", r => ModuleName(r.GetString(0), r.GetString(1))))
-                if ((moduleName == null || moduleName == module) && GetModule(module).Execute(name))
+                if ((moduleName == null || moduleName == module) && GetModule(module).Execute(name, Arg.Length))
                     return null;
             throw new COMException(string.Format("Microsoft Access에서 '{0}' 프로시저를 찾을 수 없습니다.", Procedure), unchecked((int)0x800A09D5));
         }
@@ -109,7 +110,7 @@ namespace Microsoft.Office.Interop.Access
             {
                 if (!call.Success)
                     throw new COMException();
-                return Run(call.Groups[1].Value);
+                return Run(call.Groups[1].Value, call.Groups[2].Value.Trim().Length > 0 ? call.Groups[2].Value.Split(',') : new object[0]);
             }
             catch (COMException)
             {
@@ -507,13 +508,19 @@ namespace Microsoft.Office.Interop.Access
             lines[Line - 1] = String;
         }
 
-        /// <summary>Carries out the procedure's SQL statements; false when the module has no such procedure.</summary>
-        internal bool Execute(string procedure)
+        /// <summary>
+        /// Carries out the procedure's SQL statements; false when the module has no such procedure. As in Access, it
+        /// must be given as many arguments as it takes (its Optional ones may be left out).
+        /// </summary>
+        internal bool Execute(string procedure, int argumentCount)
         {
-            var start = new Regex(@"^\s*(Public\s+|Private\s+)?(Sub|Function)\s+" + Regex.Escape(procedure) + @"\s*\(", RegexOptions.IgnoreCase);
+            var start = new Regex(@"^\s*(Public\s+|Private\s+)?(Sub|Function)\s+" + Regex.Escape(procedure) + @"\s*\((.*?)\)", RegexOptions.IgnoreCase);
             int first = lines.FindIndex(l => start.IsMatch(l));
             if (first < 0)
                 return false;
+            string[] parameters = start.Match(lines[first]).Groups[3].Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (argumentCount > parameters.Length || argumentCount < parameters.Count(p => !p.Trim().StartsWith("Optional", StringComparison.OrdinalIgnoreCase)))
+                throw new COMException("인수의 개수가 잘못되었거나 속성 할당이 잘못되었습니다.", unchecked((int)0x800A01C2));
             var statement = new Regex("^\\s*(DoCmd\\.RunSQL|CurrentDb(\\(\\))?\\.Execute)\\s+\"((?:[^\"]|\"\")*)\"", RegexOptions.IgnoreCase);
             foreach (string line in lines.Skip(first + 1).TakeWhile(l => !Regex.IsMatch(l, @"^\s*End\s+(Sub|Function)", RegexOptions.IgnoreCase)))
             {

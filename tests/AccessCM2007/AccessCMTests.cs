@@ -65,6 +65,30 @@ namespace Tests.AccessCM2007Tests
         }
 
         [Fact]
+        public void AStudentsEventProcedure_GetsItsArgument_WhereTheModelRunsAnExpression()
+        {
+            AccessExam.WriteTo(exams);
+            File.WriteAllText(Path.Combine(exams, "access1.xml"), AccessExam.CheckData.Replace("cmdSave|OnClick", "cmdSave|BeforeUpdate"));
+            string model = Path.Combine(exams, "access1_answer.accdb"), student = Path.Combine(work, "access1.accdb");
+            AccessExam.Database(student, module: AccessExam.Module.Replace("cmdSave_Click()", "cmdSave_BeforeUpdate(Cancel As Integer)"));
+            using (var connection = new SqliteConnection("Data Source=" + model))
+            {
+                connection.Open();
+                AccessExam.Run(connection, "INSERT INTO AccessProperties VALUES ('학생관리', 'cmdSave', 'BeforeUpdate', '=WriteLog()')");
+                AccessExam.Run(connection, "INSERT INTO AccessObjects VALUES ('module', 'Module1', 'Public Function WriteLog()\r\n    CurrentDb.Execute \"INSERT INTO 기록 VALUES (''식'')\"\r\nEnd Function')");
+            }
+            using (var connection = new SqliteConnection("Data Source=" + student))
+            {
+                connection.Open();
+                AccessExam.Run(connection, "INSERT INTO AccessProperties VALUES ('학생관리', 'cmdSave', 'BeforeUpdate', '[Event Procedure]')");
+            }
+
+            CheckResultItem item = Items(Score(student))["저장 단추"];
+
+            Assert.True(item.IsCorrect, item.Children.Single().Description);
+        }
+
+        [Fact]
         public void AFileThatIsNoDatabase_EndsInTheAccdbInstallError()
         {
             AccessExam.WriteTo(exams);
