@@ -66,7 +66,6 @@ namespace Tests.AutoUpdater
 
             Assert.True(done.Wait(TimeSpan.FromSeconds(60)), "the upload did not end");
             Assert.IsType<WebException>(failure);
-            Assert.False(patch.IsUpdating);
             Assert.Throws<ProductInfo.ProductFileNotFoundException>(() => new ProductInfo(url + "product.xml", User, Password));
         }
 

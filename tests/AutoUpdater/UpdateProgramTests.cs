@@ -57,7 +57,7 @@ namespace Tests.AutoUpdater
             Assert.DoesNotContain("same.txt", server.Requests);
 
             // The main program's file name is hidden (#418): starting it fails into the updater's message box (#164).
-            Desktop.PressKey(Desktop.WaitForWindow(Caption, updater, maxWidth: MessageBoxWidth), "Return");
+            Desktop.Dismiss(Desktop.WaitForWindow(Caption, updater, maxWidth: MessageBoxWidth), "Return");
             Assert.True(Desktop.WaitForExit(updater), "the update program did not end");
             Assert.Equal(0, updater.ExitCode);
         }
@@ -68,7 +68,7 @@ namespace Tests.AutoUpdater
             server.Files.Remove("product.xml");
             var updater = Desktop.StartProgram(app, "AutoUpdater.exe");
 
-            Desktop.PressKey(Desktop.WaitForWindow(Caption, updater, maxWidth: MessageBoxWidth), "Return");
+            Desktop.Dismiss(Desktop.WaitForWindow(Caption, updater, maxWidth: MessageBoxWidth), "Return");
 
             Assert.True(Desktop.WaitForExit(updater), "the update program did not end");
             Assert.Equal(0, updater.ExitCode);
@@ -84,10 +84,8 @@ namespace Tests.AutoUpdater
 
             // The update's error, whose box the server's answer makes wider than the update window (360), then the
             // updater's own message for the hidden program name (#164).
-            string error = Desktop.WaitForWindow(Caption, updater, minWidth: 361);
-            Desktop.PressKey(error, "Return");
-            WaitFor(() => !Desktop.Windows(Caption).Contains(error));
-            Desktop.PressKey(Desktop.WaitForWindow(Caption, updater, maxWidth: MessageBoxWidth), "Return");
+            Desktop.Dismiss(Desktop.WaitForWindow(Caption, updater, minWidth: 361), "Return");
+            Desktop.Dismiss(Desktop.WaitForWindow(Caption, updater, maxWidth: MessageBoxWidth), "Return");
 
             Assert.True(Desktop.WaitForExit(updater), "the update program did not end");
             Assert.NotEqual(Changed, File.GetLastWriteTime(Path.Combine(app, "changed.txt")));

@@ -42,7 +42,9 @@ namespace Tests
             var until = DateTime.Now.AddSeconds(seconds);
             while (DateTime.Now < until && !owner.HasExited)
             {
-                var found = Windows(title).Except(shownBefore[owner.Id]).Where(w => Width(w) >= minWidth && Width(w) <= maxWidth).ToArray();
+                // A window whose width can't be read (0) is already gone.
+                var found = Windows(title).Except(shownBefore[owner.Id]).Select(w => new { w, width = Width(w) })
+                    .Where(f => f.width > 0 && f.width >= minWidth && f.width <= maxWidth).Select(f => f.w).ToArray();
                 if (found.Length > 0)
                     return found.Last();
                 Thread.Sleep(300);
@@ -66,6 +68,17 @@ namespace Tests
         public static void PressKey(string window, string key)
         {
             Xdotool("windowfocus --sync " + window + " key " + key);
+        }
+
+        /// <summary>Presses the key in a message box until the box is gone: a key pressed while it is still coming up is lost.</summary>
+        public static void Dismiss(string window, string key)
+        {
+            var until = DateTime.Now.AddSeconds(30);
+            while (Windows(".*").Contains(window) && DateTime.Now < until)
+            {
+                PressKey(window, key);
+                Thread.Sleep(500);
+            }
         }
 
         /// <summary>Waits for the program's end and for its windows to be gone from the display.</summary>
