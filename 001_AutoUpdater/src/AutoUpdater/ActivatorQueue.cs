@@ -9,14 +9,14 @@ using System.Windows.Forms;
 
 namespace AutoUpdater
 {
-    public class ActivatorQueue
+    public class ProductInfo
     {
         public enum RootDirectory
         {
             Local, MyDocument
         }
 
-        public class DirectorySet
+        public class FileInfo
         {
             private string name;
             private long size;
@@ -28,9 +28,9 @@ namespace AutoUpdater
             private string hash;
 
             /// <summary>
-            /// Hash stays null here, so ProcessMethod falls back to time and size.
+            /// Hash stays null here, so NeedToUpdate falls back to time and size.
             /// </summary>
-            public DirectorySet()
+            public FileInfo()
             {
                 this.Name = string.Empty;
                 this.Size = 0;
@@ -40,7 +40,7 @@ namespace AutoUpdater
                 this.LocalFirst = false;
             }
 
-            public DirectorySet(string name, long size, DateTime modified, RootDirectory root = RootDirectory.Local, bool forceDownload = false, bool localFirst = false)
+            public FileInfo(string name, long size, DateTime modified, RootDirectory root = RootDirectory.Local, bool forceDownload = false, bool localFirst = false)
             {
                 this.Name = name;
                 this.Size = size;
@@ -54,7 +54,7 @@ namespace AutoUpdater
             /// Every attribute is optional. A missing or unparseable value falls back to 0,
             /// DateTime.MinValue, Local, false, or a null Hash.
             /// </summary>
-            internal DirectorySet(XmlNode node)
+            internal FileInfo(XmlNode node)
             {
                 this.Name = node.InnerText ?? string.Empty;
 
@@ -148,7 +148,7 @@ namespace AutoUpdater
                 set { this.hash = value; }
             }
 
-            public string CloneBitmap(string localFolder)
+            public string GetFullPath(string localFolder)
             {
                 // A fixed token is stripped from Name before combining. Any Root other than Local
                 // resolves under the user's Personal folder.
@@ -187,11 +187,11 @@ namespace AutoUpdater
             /// on its own; otherwise a LocalFirst file that is newer is kept, and then any
             /// difference in write time or size counts. A missing file returns ForceDownload.
             /// </summary>
-            public bool ProcessMethod(string localFolder)
+            public bool NeedToUpdate(string localFolder)
             {
-                string localFileName = this.CloneBitmap(localFolder);
+                string localFileName = this.GetFullPath(localFolder);
                 //special case for self
-                if(Path.GetFileName(localFileName).Equals(PageStream.currentOutput, StringComparison.CurrentCultureIgnoreCase))
+                if(Path.GetFileName(localFileName).Equals(Patch.PatchFilename, StringComparison.CurrentCultureIgnoreCase))
                 {
                     // The running process's own file is resolved against the program's own folder,
                     // not the listed path, however the program was started.
@@ -203,7 +203,7 @@ namespace AutoUpdater
                         // any difference means changed.
                         return VectorEditor.CheckQueue(assemblyLocation) != this.Hash;
                     }
-                    FileInfo info = new FileInfo(assemblyLocation);
+                    System.IO.FileInfo info = new System.IO.FileInfo(assemblyLocation);
                     // Write times must be equal to the tick. Only when they match is the length
                     // compared.
                     return info.LastWriteTime != this.Modified ? true : info.Length != this.Size;
@@ -215,7 +215,7 @@ namespace AutoUpdater
                     {
                         return VectorEditor.CheckQueue(localFileName) != this.Hash;
                     }
-                    FileInfo info = new FileInfo(localFileName);
+                    System.IO.FileInfo info = new System.IO.FileInfo(localFileName);
                     if (this.LocalFirst)
                     {
                         // Only a strictly newer local file is kept. An equal time falls through to
@@ -237,7 +237,7 @@ namespace AutoUpdater
             /// Optional attributes are written only when they differ from the defaults the XmlNode
             /// constructor falls back to, so reading the output back yields the same values.
             /// </summary>
-            internal void ExtractStore(StreamWriter writer)
+            internal void WriteEntry(StreamWriter writer)
             {
                 var sb = new StringBuilder();
                 sb.AppendFormat(PackageEditor.CheckQueue(4124), this.Size, this.Modified);
@@ -269,27 +269,27 @@ namespace AutoUpdater
             #endregion
         }
 
-        public class PathEditor
+        public class ChangeLog
         {
             private Version version;
             private DateTime updatedTime;
             private string log;
 
-            public PathEditor()
+            public ChangeLog()
             {
                 this.Version = new Version();
                 this.UpdatedTime = DateTime.Now;
                 this.Log = string.Empty;
             }
 
-            public PathEditor(Version version, DateTime updatedTime, string log)
+            public ChangeLog(Version version, DateTime updatedTime, string log)
             {
                 this.Version = version;
                 this.UpdatedTime = updatedTime;
                 this.Log = log;
             }
 
-            internal PathEditor(XmlNode node)
+            internal ChangeLog(XmlNode node)
             {
                 XmlAttribute attr = node.Attributes[PackageEditor.CheckQueue(4552)];
                 // A missing attribute gives version 0.0, but malformed text throws and aborts the
@@ -322,7 +322,7 @@ namespace AutoUpdater
                 set { this.log = value; }
             }
 
-            internal void SaveMethod(StreamWriter writer)
+            internal void WriteEntry(StreamWriter writer)
             {
                 writer.WriteLine(string.Format(PackageEditor.CheckQueue(4455), this.Version, this.UpdatedTime, this.Log));
             }
@@ -330,19 +330,19 @@ namespace AutoUpdater
 
         #region Exceptions
 
-        public class PartitionFactory : Exception
+        public class ProductFileNotFoundException : Exception
         {
-            public PartitionFactory() { }
+            public ProductFileNotFoundException() { }
         }
 
-        public class MenuItemFactory : Exception
+        public class ServerClosedException : Exception
         {
-            public MenuItemFactory() { }
+            public ServerClosedException() { }
         }
 
-        public class LineResolver : Exception
+        public class CannotLoadProductFileException : Exception
         {
-            public LineResolver(Exception inner) : base(PackageEditor.CheckQueue(4582), inner) { }
+            public CannotLoadProductFileException(Exception inner) : base(PackageEditor.CheckQueue(4582), inner) { }
         }
 
         #endregion
@@ -350,13 +350,13 @@ namespace AutoUpdater
         private string name;
         private Guid guid;
         private Version version;
-        private List<DirectorySet> files = new List<DirectorySet>();
-        private List<PathEditor> changelogs = new List<PathEditor>();
+        private List<FileInfo> files = new List<FileInfo>();
+        private List<ChangeLog> changelogs = new List<ChangeLog>();
 
         /// <summary>
         /// File and changelog lists start empty.
         /// </summary>
-        public ActivatorQueue(string name, Guid guid, Version version)
+        public ProductInfo(string name, Guid guid, Version version)
         {
             this.Name = name;
             this.GUID = guid;
@@ -364,17 +364,17 @@ namespace AutoUpdater
         }
 
         /// <summary>
-        /// Construction throws PartitionFactory when the manifest is not found and LineResolver for
+        /// Construction throws ProductFileNotFoundException when the manifest is not found and CannotLoadProductFileException for
         /// other failures.
         /// </summary>
-        public ActivatorQueue(string url)
+        public ProductInfo(string url)
         {
-            this.DeployImage(url);
+            this.Load(url);
         }
 
-        public ActivatorQueue(string url, string username, string password)
+        public ProductInfo(string url, string username, string password)
         {
-            this.DeployImage(url, username, password);
+            this.Load(url, username, password);
         }
 
         public string Name
@@ -398,28 +398,28 @@ namespace AutoUpdater
         /// <summary>
         /// This exposes the live list, so adding or removing entries while enumerating throws.
         /// </summary>
-        public IEnumerable<DirectorySet> AttachConfig { get { return this.files; } }
+        public IEnumerable<FileInfo> Files { get { return this.files; } }
 
-        public IEnumerable<PathEditor> ClonePath { get { return this.changelogs; } }
+        public IEnumerable<ChangeLog> Changes { get { return this.changelogs; } }
 
-        public void OrderOptions()
+        public void ClearFiles()
         {
             this.files.Clear();
         }
 
-        public void CloneBitmap(DirectorySet item)
+        public void AddFile(FileInfo item)
         {
             this.files.Add(item);
         }
 
-        public void ProcessMethod(DirectorySet item)
+        public void RemoveFile(FileInfo item)
         {
-            // Removal matches by reference, since this DirectorySet class does not override
+            // Removal matches by reference, since this FileInfo class does not override
             // Equals.
-            bool removed = this.files.Remove(item);
+            this.files.Remove(item);
         }
 
-        public void ExtractStore()
+        public void ClearChanges()
         {
             this.changelogs.Clear();
         }
@@ -427,18 +427,18 @@ namespace AutoUpdater
         /// <summary>
         /// The list is re-sorted after every add, so entries added this way stay newest first.
         /// </summary>
-        public void EnablePartition(PathEditor item)
+        public void AddChange(ChangeLog item)
         {
             this.changelogs.Add(item);
-            this.ClearDialog();
+            this.SortChanges();
         }
 
-        public void BuildPage(PathEditor item)
+        public void RemoveChange(ChangeLog item)
         {
-            bool removed = this.changelogs.Remove(item);
+            this.changelogs.Remove(item);
         }
 
-        public void ClearDialog(bool desc = false)
+        public void SortChanges(bool desc = false)
         {
             // Newest version first by default, and desc reverses the order. Versions compare part
             // by part, so 1.2, 2.0, 1.10 sort to 2.0, 1.10, 1.2.
@@ -447,7 +447,7 @@ namespace AutoUpdater
 
         #region Save
 
-        public void CloseAddin(string path)
+        public void Save(string path)
         {
             // FileMode.Create overwrites any existing file at this path.
             using (var fs = new FileStream(path, FileMode.Create, FileAccess.Write))
@@ -456,7 +456,7 @@ namespace AutoUpdater
             }
         }
 
-        public bool CloseAddin(string url, string filename, string username, string password)
+        public bool Save(string url, string filename, string username, string password)
         {
             // A separator is inserted only when the URL lacks one. The fixed suffix is appended
             // unless the name already ends with it, compared case-insensitively.
@@ -495,7 +495,7 @@ namespace AutoUpdater
 
         #region Load
 
-        public void DeployImage(string url)
+        public void Load(string url)
         {
             try
             {
@@ -507,8 +507,8 @@ namespace AutoUpdater
                 {
                     doc.Load(reader);
                 }
-                // Any failure here, including a missing required element, escapes as LineResolver.
-                // Only a 404 becomes PartitionFactory.
+                // Any failure here, including a missing required element, escapes as CannotLoadProductFileException.
+                // Only a 404 becomes ProductFileNotFoundException.
                 this.ReadManifest(doc);
             }
             catch (WebException webEx)
@@ -518,20 +518,20 @@ namespace AutoUpdater
                 {
                     // This is thrown from inside a catch block, so the general catch below does
                     // not wrap it.
-                    throw new PartitionFactory();
+                    throw new ProductFileNotFoundException();
                 }
                 else
                 {
-                    throw new LineResolver(webEx);
+                    throw new CannotLoadProductFileException(webEx);
                 }
             }
             catch (Exception ex)
             {
-                throw new LineResolver(ex);
+                throw new CannotLoadProductFileException(ex);
             }
         }
 
-        public void DeployImage(string url, string username, string password)
+        public void Load(string url, string username, string password)
         {
             FtpWebRequest request = (FtpWebRequest)WebRequest.Create(url);
             request.Method = PackageEditor.CheckQueue(1137);
@@ -549,20 +549,20 @@ namespace AutoUpdater
             catch (WebException webEx)
             {
                 FtpWebResponse ftpResponse = webEx.Response as FtpWebResponse;
-                // A file-unavailable reply is reported as PartitionFactory, the same as a 404 on
+                // A file-unavailable reply is reported as ProductFileNotFoundException, the same as a 404 on
                 // the web path.
                 if (ftpResponse != null && ftpResponse.StatusCode == FtpStatusCode.ActionNotTakenFileUnavailable)
                 {
-                    throw new PartitionFactory();
+                    throw new ProductFileNotFoundException();
                 }
                 else
                 {
-                    throw new LineResolver(webEx);
+                    throw new CannotLoadProductFileException(webEx);
                 }
             }
             catch (Exception ex)
             {
-                throw new LineResolver(ex);
+                throw new CannotLoadProductFileException(ex);
             }
         }
 
@@ -581,15 +581,15 @@ namespace AutoUpdater
             writer.WriteLine(string.Format(PackageEditor.CheckQueue(1279), this.GUID));
             writer.WriteLine(string.Format(PackageEditor.CheckQueue(1314), this.Version.ToString()));
             writer.WriteLine(PackageEditor.CheckQueue(1361));
-            foreach (DirectorySet item in this.files)
+            foreach (FileInfo item in this.files)
             {
-                item.ExtractStore(writer);
+                item.WriteEntry(writer);
             }
             writer.WriteLine(PackageEditor.CheckQueue(1378));
             writer.WriteLine(PackageEditor.CheckQueue(1397));
-            foreach (PathEditor entry in this.changelogs)
+            foreach (ChangeLog entry in this.changelogs)
             {
-                entry.SaveMethod(writer);
+                entry.WriteEntry(writer);
             }
             writer.WriteLine(PackageEditor.CheckQueue(1418));
             writer.WriteLine(PackageEditor.CheckQueue(1441));
@@ -618,12 +618,12 @@ namespace AutoUpdater
                 throw new InvalidDataException(PackageEditor.CheckQueue(1477));
             }
 
-            XmlNode uriNode = node.SelectSingleNode(PackageEditor.CheckQueue(1518));
-            if (uriNode == null)
+            XmlNode nameNode = node.SelectSingleNode(PackageEditor.CheckQueue(1518));
+            if (nameNode == null)
             {
                 throw new InvalidDataException(PackageEditor.CheckQueue(1527));
             }
-            this.Name = uriNode.InnerText;
+            this.Name = nameNode.InnerText;
 
             XmlNode guidNode = node.SelectSingleNode(PackageEditor.CheckQueue(1554));
             if (guidNode == null)
@@ -648,7 +648,7 @@ namespace AutoUpdater
                 this.files.Clear();
                 foreach (XmlNode each in list)
                 {
-                    this.files.Add(new DirectorySet(each));
+                    this.files.Add(new FileInfo(each));
                 }
             }
 
@@ -661,7 +661,7 @@ namespace AutoUpdater
                 this.changelogs.Clear();
                 foreach (XmlNode each in list)
                 {
-                    this.changelogs.Add(new PathEditor(each));
+                    this.changelogs.Add(new ChangeLog(each));
                 }
             }
         }

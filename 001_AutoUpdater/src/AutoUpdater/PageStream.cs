@@ -8,33 +8,33 @@ using System.Threading;
 
 namespace AutoUpdater
 {
-    public class PageStream
+    public class Patch
     {
-        private EventHandler<ActionHelper> beforeUpdating;
-        private EventHandler<ConnectionQueue> downloadingFile;
-        private EventHandler<NodeInvoker> progressChanged;
-        private EventHandler<EmulatorFactory> updatingError;
+        private EventHandler<UpdateEventArgs> beforeUpdating;
+        private EventHandler<UpdateFileArgs> downloadingFile;
+        private EventHandler<UpdateFileProgressArgs> progressChanged;
+        private EventHandler<UpdateFailedArgs> updatingError;
         private EventHandler afterUpdating;
-        private EventHandler<DomainProvider> updateCancelled;
+        private EventHandler<UpdateCanceledArgs> updateCancelled;
         private const string ProductFileName = "product.xml";
-        private readonly List<Tuple<string, ActivatorQueue.DirectorySet>> downloadedFiles = new List<Tuple<string, ActivatorQueue.DirectorySet>>();
-        private ActivatorQueue product;
+        private readonly List<Tuple<string, ProductInfo.FileInfo>> downloadedFiles = new List<Tuple<string, ProductInfo.FileInfo>>();
+        private ProductInfo product;
         private bool isUpdating;
         private string url;
         private string installPath;
         private WebClient webClient;
         private NetworkCredential credentials;
-        private Queue<ActivatorQueue.DirectorySet> downloadQueue;
-        private Queue<BookmarkFactory> uploadQueue;
-        private ActivatorQueue.DirectorySet currentDownload;
+        private Queue<ProductInfo.FileInfo> downloadQueue;
+        private Queue<UpdateFileInfo> uploadQueue;
+        private ProductInfo.FileInfo currentDownload;
         private string tempFileName;
-        private BookmarkFactory currentUpload;
+        private UpdateFileInfo currentUpload;
         private int filesDone;
         private int filesTotal;
         private bool cancelled;
-        public static string currentOutput = PackageEditor.CheckQueue(1097);
+        public static string PatchFilename = PackageEditor.CheckQueue(1097);
 
-        public PageStream(string url, string installPath)
+        public Patch(string url, string installPath)
         { // download constructor to prepare for but not yet update
             if (url == null) throw (new ArgumentNullException(PackageEditor.CheckQueue(958)));
             if (installPath == null) throw (new ArgumentNullException(PackageEditor.CheckQueue(975)));
@@ -48,10 +48,10 @@ namespace AutoUpdater
             webClient.DownloadFileCompleted += OnDownloadFileCompleted;
             webClient.DownloadProgressChanged += OnDownloadProgressChanged;
 
-            Product = new ActivatorQueue(this.url + PackageEditor.CheckQueue(539));
+            Product = new ProductInfo(this.url + PackageEditor.CheckQueue(539));
         }
 
-        public PageStream(string downloadUrl, string uploadUrl, string userName, string password)
+        public Patch(string downloadUrl, string uploadUrl, string userName, string password)
         { // upload constructor to prepare for an upload
             if (downloadUrl == null) throw (new ArgumentNullException(PackageEditor.CheckQueue(988)));
             if (uploadUrl == null) throw (new ArgumentNullException(PackageEditor.CheckQueue(999)));
@@ -73,122 +73,122 @@ namespace AutoUpdater
 
             try
             {  // get the Product from the WebServer using the supplied url
-                if (!ClearProcess(url))
+                if (!IsExistsDirectory(url))
                     throw new Exception(PackageEditor.CheckQueue(1046));  // if no directory, throw exception
 
                 if (downloadUrl.StartsWith(PackageEditor.CheckQueue(1075), StringComparison.CurrentCultureIgnoreCase))
                 {
-                    Product = new ActivatorQueue(url + PackageEditor.CheckQueue(539), userName, password);
+                    Product = new ProductInfo(url + PackageEditor.CheckQueue(539), userName, password);
                     return;
                 }
 
                 // else create the Product from the download url
                 var productUrl = downloadUrl.EndsWith(PackageEditor.CheckQueue(826)) ? downloadUrl : downloadUrl + PackageEditor.CheckQueue(826);
-                Product = new ActivatorQueue(productUrl + PackageEditor.CheckQueue(539));
+                Product = new ProductInfo(productUrl + PackageEditor.CheckQueue(539));
             }
-            catch (ActivatorQueue.PartitionFactory)
+            catch (ProductInfo.ProductFileNotFoundException)
             { // didn't find remote Product, so create blank Product
-                Product = new ActivatorQueue(PackageEditor.CheckQueue(1088), Guid.NewGuid(), new Version(1, 0, 0, 0));
+                Product = new ProductInfo(PackageEditor.CheckQueue(1088), Guid.NewGuid(), new Version(1, 0, 0, 0));
             }
         }
 
         // events
-        public event EventHandler<ActionHelper> BeforeUpdating
+        public event EventHandler<UpdateEventArgs> BeforeUpdating
         {
             add
             {
-                EventHandler<ActionHelper> previousQueue;   // keep initial state for thread safetyness
-                EventHandler<ActionHelper> nextQueue;
+                EventHandler<UpdateEventArgs> previousQueue;   // keep initial state for thread safetyness
+                EventHandler<UpdateEventArgs> nextQueue;
                 do
                 {
                     previousQueue = beforeUpdating;
-                    nextQueue = (EventHandler<ActionHelper>)Delegate.Combine(previousQueue, value);
+                    nextQueue = (EventHandler<UpdateEventArgs>)Delegate.Combine(previousQueue, value);
                 } while (previousQueue != Interlocked.CompareExchange(ref beforeUpdating, nextQueue, previousQueue));
             }
 
             remove
             {
-                EventHandler<ActionHelper> previousQueue;   // keep initial state for thread safetyness
-                EventHandler<ActionHelper> nextQueue;
+                EventHandler<UpdateEventArgs> previousQueue;   // keep initial state for thread safetyness
+                EventHandler<UpdateEventArgs> nextQueue;
                 do
                 {
                     previousQueue = beforeUpdating;
-                    nextQueue = (EventHandler<ActionHelper>)Delegate.Remove(previousQueue, value);
+                    nextQueue = (EventHandler<UpdateEventArgs>)Delegate.Remove(previousQueue, value);
                 } while (previousQueue != Interlocked.CompareExchange(ref beforeUpdating, nextQueue, previousQueue));
             }
         }
 
-        public event EventHandler<ConnectionQueue> DownloadingFile
+        public event EventHandler<UpdateFileArgs> DownloadingFile
         {
             add
             {
-                EventHandler<ConnectionQueue> previousQueue;    // keep initial state variable for thread safetyness
-                EventHandler<ConnectionQueue> nextQueue;
+                EventHandler<UpdateFileArgs> previousQueue;    // keep initial state variable for thread safetyness
+                EventHandler<UpdateFileArgs> nextQueue;
                 do
                 {
                     previousQueue = downloadingFile;
-                    nextQueue = (EventHandler<ConnectionQueue>)Delegate.Combine(previousQueue, value);
+                    nextQueue = (EventHandler<UpdateFileArgs>)Delegate.Combine(previousQueue, value);
                 } while (previousQueue != Interlocked.CompareExchange(ref downloadingFile, nextQueue, previousQueue));
             }
 
             remove
             {
-                EventHandler<ConnectionQueue> previousQueue;    // keep initial state variable for thread safetyness
-                EventHandler<ConnectionQueue> nextQueue;
+                EventHandler<UpdateFileArgs> previousQueue;    // keep initial state variable for thread safetyness
+                EventHandler<UpdateFileArgs> nextQueue;
                 do
                 {
                     previousQueue = downloadingFile;
-                    nextQueue = (EventHandler<ConnectionQueue>)Delegate.Remove(previousQueue, value);
+                    nextQueue = (EventHandler<UpdateFileArgs>)Delegate.Remove(previousQueue, value);
                 } while (previousQueue != Interlocked.CompareExchange(ref downloadingFile, nextQueue, previousQueue));
             }
         }
 
-        public event EventHandler<NodeInvoker> ProgressChanged
+        public event EventHandler<UpdateFileProgressArgs> ProgressChanged
         {
             add
             {
-                EventHandler<NodeInvoker> previousQueue;    // keep initial state variable for thread safetyness
-                EventHandler<NodeInvoker> nextQueue;
+                EventHandler<UpdateFileProgressArgs> previousQueue;    // keep initial state variable for thread safetyness
+                EventHandler<UpdateFileProgressArgs> nextQueue;
                 do
                 {
                     previousQueue = progressChanged;
-                    nextQueue = (EventHandler<NodeInvoker>)Delegate.Combine(previousQueue, value);
+                    nextQueue = (EventHandler<UpdateFileProgressArgs>)Delegate.Combine(previousQueue, value);
                 } while (previousQueue != Interlocked.CompareExchange(ref progressChanged, nextQueue, previousQueue));
             }
 
             remove
             {
-                EventHandler<NodeInvoker> previousQueue;    // keep initial state variable for thread safetyness
-                EventHandler<NodeInvoker> nextQueue;
+                EventHandler<UpdateFileProgressArgs> previousQueue;    // keep initial state variable for thread safetyness
+                EventHandler<UpdateFileProgressArgs> nextQueue;
                 do
                 {
                     previousQueue = progressChanged;
-                    nextQueue = (EventHandler<NodeInvoker>)Delegate.Remove(previousQueue, value);
+                    nextQueue = (EventHandler<UpdateFileProgressArgs>)Delegate.Remove(previousQueue, value);
                 } while (previousQueue != Interlocked.CompareExchange(ref progressChanged, nextQueue, previousQueue));
             }
         }
 
-        public event EventHandler<EmulatorFactory> UpdatingError
+        public event EventHandler<UpdateFailedArgs> UpdatingError
         {
             add
             {
-                EventHandler<EmulatorFactory> previousQueue;    // keep initial state variable for thread safetyness
-                EventHandler<EmulatorFactory> nextQueue;
+                EventHandler<UpdateFailedArgs> previousQueue;    // keep initial state variable for thread safetyness
+                EventHandler<UpdateFailedArgs> nextQueue;
                 do
                 {
                     previousQueue = updatingError;
-                    nextQueue = (EventHandler<EmulatorFactory>)Delegate.Combine(previousQueue, value);
+                    nextQueue = (EventHandler<UpdateFailedArgs>)Delegate.Combine(previousQueue, value);
                 } while (previousQueue != Interlocked.CompareExchange(ref updatingError, nextQueue, previousQueue));
             }
 
             remove
             {
-                EventHandler<EmulatorFactory> previousQueue;    // keep initial state variable for thread safetyness
-                EventHandler<EmulatorFactory> nextQueue;
+                EventHandler<UpdateFailedArgs> previousQueue;    // keep initial state variable for thread safetyness
+                EventHandler<UpdateFailedArgs> nextQueue;
                 do
                 {
                     previousQueue = updatingError;
-                    nextQueue = (EventHandler<EmulatorFactory>)Delegate.Remove(previousQueue, value);
+                    nextQueue = (EventHandler<UpdateFailedArgs>)Delegate.Remove(previousQueue, value);
                 } while (previousQueue != Interlocked.CompareExchange(ref updatingError, nextQueue, previousQueue));
             }
         }
@@ -218,33 +218,33 @@ namespace AutoUpdater
             }
         }
 
-        public event EventHandler<DomainProvider> UpdateCancelled
+        public event EventHandler<UpdateCanceledArgs> UpdateCancelled
         {
             add
             {
-                EventHandler<DomainProvider> previousQueue;     // keep initial state variable for thread safetyness
-                EventHandler<DomainProvider> nextQueue;
+                EventHandler<UpdateCanceledArgs> previousQueue;     // keep initial state variable for thread safetyness
+                EventHandler<UpdateCanceledArgs> nextQueue;
                 do
                 {
                     previousQueue = updateCancelled;
-                    nextQueue = (EventHandler<DomainProvider>)Delegate.Combine(previousQueue, value);
+                    nextQueue = (EventHandler<UpdateCanceledArgs>)Delegate.Combine(previousQueue, value);
                 } while (previousQueue != Interlocked.CompareExchange(ref updateCancelled, nextQueue, previousQueue));
             }
 
             remove
             {
-                EventHandler<DomainProvider> previousQueue;     // keep initial state variable for thread safetyness
-                EventHandler<DomainProvider> nextQueue;
+                EventHandler<UpdateCanceledArgs> previousQueue;     // keep initial state variable for thread safetyness
+                EventHandler<UpdateCanceledArgs> nextQueue;
                 do
                 {
                     previousQueue = updateCancelled;
-                    nextQueue = (EventHandler<DomainProvider>)Delegate.Remove(previousQueue, value);
+                    nextQueue = (EventHandler<UpdateCanceledArgs>)Delegate.Remove(previousQueue, value);
                 } while (previousQueue != Interlocked.CompareExchange(ref updateCancelled, nextQueue, previousQueue));
             }
         }
 
         // public interface
-        public ActivatorQueue Product
+        public ProductInfo Product
         {
             get => product;
             private set => product = value;
@@ -256,7 +256,7 @@ namespace AutoUpdater
             private set => isUpdating = value;
         }
 
-        public void ToggleSolution()
+        public void UpdateFromServer()
         {
             if (installPath == null)
                 return;
@@ -266,11 +266,11 @@ namespace AutoUpdater
                 IsUpdating = true;
 
                 //send pre-update event
-                beforeUpdating?.Invoke(this, new ActionHelper(Product));
+                beforeUpdating?.Invoke(this, new UpdateEventArgs(Product));
 
                 // build queue of files to download
-                downloadQueue = new Queue<ActivatorQueue.DirectorySet>();
-                foreach (var file in Product.AttachConfig)
+                downloadQueue = new Queue<ProductInfo.FileInfo>();
+                foreach (var file in Product.Files)
                 {
                     // file names must be relative and stay below the install folder
                     if (!IsRelativeName(file.Name))
@@ -279,12 +279,12 @@ namespace AutoUpdater
                     // if delete flag is set, delete from client
                     if (file.Deleted)
                     {
-                        var pathNode = file.CloneBitmap(installPath);
-                        if (File.Exists(pathNode))
+                        var localPath = file.GetFullPath(installPath);
+                        if (File.Exists(localPath))
                         {
                             try
                             {
-                                File.Delete(pathNode);
+                                File.Delete(localPath);
                             }
                             catch { }
                         }
@@ -292,7 +292,7 @@ namespace AutoUpdater
                     // if the file needs downloading, queue it
                     else
                     {
-                        if (file.ProcessMethod(installPath))
+                        if (file.NeedToUpdate(installPath))
                             downloadQueue.Enqueue(file);
                     }
                 }
@@ -304,7 +304,7 @@ namespace AutoUpdater
             }
             catch (Exception exception)
             { // some kind of file access error - let client know
-                updatingError?.Invoke(this, new EmulatorFactory(exception));
+                updatingError?.Invoke(this, new UpdateFailedArgs(exception));
                 filesDone = 0;
                 filesTotal = 0;
                 downloadQueue = null;
@@ -313,7 +313,7 @@ namespace AutoUpdater
             }
         }
 
-        public void LoadPciture()
+        public void Cancel()
         { // cancels asynchronous update if event fired
             webClient.CancelAsync();
             cancelled = true;
@@ -343,7 +343,7 @@ namespace AutoUpdater
             {
                 if (cancelled)
                 { // update cancelled - send event
-                    updateCancelled?.Invoke(this, new DomainProvider(filesDone, filesTotal));
+                    updateCancelled?.Invoke(this, new UpdateCanceledArgs(filesDone, filesTotal));
                 }
                 else
                 {
@@ -356,28 +356,28 @@ namespace AutoUpdater
 
                             // construct the path to the folder that holds the file 
                             // and create folder if it does not exist
-                            string pathNode = downloadedFile.CloneBitmap(installPath);
-                            var directory = Path.GetDirectoryName(pathNode);
+                            string localPath = downloadedFile.GetFullPath(installPath);
+                            var directory = Path.GetDirectoryName(localPath);
                             if (!Directory.Exists(directory))
                             {
                                 Directory.CreateDirectory(directory);
                             }
 
                             // copy the local temp file to the installation directory
-                            File.Copy(tempFile, pathNode, true);
+                            File.Copy(tempFile, localPath, true);
 
                             // delete the local temporary download file
                             File.Delete(tempFile);
 
                             // force the access timestamp to match the downloaded file
-                            File.SetLastWriteTime(pathNode, downloadedFile.Modified);
+                            File.SetLastWriteTime(localPath, downloadedFile.Modified);
                         }
                         // send after update event
                         afterUpdating?.Invoke(this, new EventArgs());
                     }
                     catch (Exception exception)
                     { // a file could not be put in place (locked or read-only) - let client know
-                        updatingError?.Invoke(this, new EmulatorFactory(exception));
+                        updatingError?.Invoke(this, new UpdateFailedArgs(exception));
                     }
                 }
 
@@ -403,14 +403,14 @@ namespace AutoUpdater
                     tempFileName = Path.GetTempFileName();
 
                     // send before event
-                    downloadingFile?.Invoke(this, new ConnectionQueue(file.Name, filesDone, filesTotal));
+                    downloadingFile?.Invoke(this, new UpdateFileArgs(file.Name, filesDone, filesTotal));
 
                     // start downloading file
                     webClient.DownloadFileAsync(source, tempFileName);
                 }
                 catch (Exception exception)
                 { // some kind of file access error - let client know
-                    updatingError?.Invoke(this, new EmulatorFactory(exception));
+                    updatingError?.Invoke(this, new UpdateFailedArgs(exception));
                     filesDone = 0;
                     filesTotal = 0;
                     currentDownload = null;
@@ -423,7 +423,7 @@ namespace AutoUpdater
         #region Upload
 
 
-        public void Allocate(Version version, BookmarkFactory[] files, string publishPath)
+        public void UpdateToServer(Version version, UpdateFileInfo[] files, string changes)
         {
             if (credentials == null)
                 throw new WebException(PackageEditor.CheckQueue(619));
@@ -436,17 +436,17 @@ namespace AutoUpdater
 
             IsUpdating = true;
 
-            beforeUpdating?.Invoke(this, new ActionHelper(Product));
+            beforeUpdating?.Invoke(this, new UpdateEventArgs(Product));
 
             // copy files into queue
-            uploadQueue = new Queue<BookmarkFactory>();
+            uploadQueue = new Queue<UpdateFileInfo>();
             foreach (var file in files)
                 uploadQueue.Enqueue(file);
 
-            // if publish path supplied, record it with the version
-            if (!string.IsNullOrEmpty(publishPath))
+            // if changes supplied, record them with the version
+            if (!string.IsNullOrEmpty(changes))
             {
-                Product.EnablePartition(new ActivatorQueue.PathEditor(version, DateTime.Now, publishPath));
+                Product.AddChange(new ProductInfo.ChangeLog(version, DateTime.Now, changes));
             }
 
             // prime loop and start upload
@@ -455,17 +455,17 @@ namespace AutoUpdater
             UploadNext();
         }
 
-        public ActivatorQueue.DirectorySet OpenTextFile(BookmarkFactory uploadFile)
+        public ProductInfo.FileInfo FindFileInfoInProduct(UpdateFileInfo uploadFile)
         {
             if (Product == null)
                 return null;
 
             // find client info for this file based on name
-            foreach (var file in Product.AttachConfig)
+            foreach (var file in Product.Files)
             {
                 if (file.Name == uploadFile.UploadPath)
                 {
-                    var newFile = uploadFile.AttachConfig();
+                    var newFile = uploadFile.GetFileInfo();
 
                     // get rid of what server needs and replace with client
                     file.Size = newFile.Size;
@@ -487,17 +487,17 @@ namespace AutoUpdater
             if (uploadQueue == null || (uploadQueue.Count == 0 || cancelled))
             {
                 // if upload completed, upload modified product definition file
-                if (!Product.CloseAddin(url, PackageEditor.CheckQueue(539), credentials.UserName, credentials.Password))
+                if (!Product.Save(url, PackageEditor.CheckQueue(539), credentials.UserName, credentials.Password))
                 {
                     // upload of product.xml file failed
-                    updatingError?.Invoke(this, new EmulatorFactory(new WebException(PackageEditor.CheckQueue(721))));
+                    updatingError?.Invoke(this, new UpdateFailedArgs(new WebException(PackageEditor.CheckQueue(721))));
                 }
                 else
                 {
                     // product.xml uploaded okay
                     if (cancelled)
                     { // update cancelled - send event
-                        updateCancelled?.Invoke(this, new DomainProvider(filesDone, filesTotal));
+                        updateCancelled?.Invoke(this, new UpdateCanceledArgs(filesDone, filesTotal));
                     }
                     if (!cancelled)
                     { // upload completed - send event
@@ -520,13 +520,13 @@ namespace AutoUpdater
                     currentUpload = uploadQueue.Dequeue();
 
                     // send before event
-                    downloadingFile?.Invoke(this, new ConnectionQueue(currentUpload.UploadPath, filesDone, filesTotal));
+                    downloadingFile?.Invoke(this, new UpdateFileArgs(currentUpload.UploadPath, filesDone, filesTotal));
 
                     // make sure all directories leading to file exist already
                     string path = url + currentUpload.UploadPath;
-                    if (!ClearProcess(path))
+                    if (!IsExistsDirectory(path))
                     {
-                        if (!InsertVector(path))
+                        if (!CreateDirectory(path))
                         {
                             throw new WebException(PackageEditor.CheckQueue(766));
                         }
@@ -539,7 +539,7 @@ namespace AutoUpdater
                 catch (Exception exception)
                 {
                     // some kind of file access error - let client know
-                    updatingError?.Invoke(this, new EmulatorFactory(exception));
+                    updatingError?.Invoke(this, new UpdateFailedArgs(exception));
                     currentUpload = null;
                     filesDone = 0;
                     filesTotal = 0;
@@ -550,31 +550,31 @@ namespace AutoUpdater
             }
         }
 
-        public bool ClearProcess(string fileUrl)
+        public bool IsExistsDirectory(string fileUrl)
         {
             // the url has to have at least one directory seperator
             // to allow a web directory to be created in the first place
-            var path = UnregisterResource(fileUrl);
+            var path = GetDirectoryPath(fileUrl);
 
             var request = CreateFtpRequest(path, PackageEditor.CheckQueue(810));
             return TryFtpRequest(request);
         }
 
-        public bool InsertVector(string fileUrl)
+        public bool CreateDirectory(string fileUrl)
         {
             // the url has to have at least one directory seperator
             // to allow a web directory to be created in the first place
-            var path = UnregisterResource(fileUrl);
+            var path = GetDirectoryPath(fileUrl);
 
             // see if directory exists
             var request = CreateFtpRequest(path, PackageEditor.CheckQueue(819));
             if (!TryFtpRequest(request))
             { // need to make directory
                 // make each parent directory in turn, starting at the root
-                var parentDirectories = HidePartition(path + PackageEditor.CheckQueue(826));
+                var parentDirectories = GetDirectories(path + PackageEditor.CheckQueue(826));
                 for (var i = parentDirectories.Length - 1; i >= 0; i--)
                 {
-                    if (!ClearProcess(parentDirectories[i]))
+                    if (!IsExistsDirectory(parentDirectories[i]))
                     {
                         if (!TryFtpRequest(CreateFtpRequest(parentDirectories[i], PackageEditor.CheckQueue(819))))
                         {
@@ -615,7 +615,7 @@ namespace AutoUpdater
 
                 if (status == FtpStatusCode.NotLoggedIn)
                 {
-                    throw new Registry();
+                    throw new InvalidAccountException();
                 }
                 else
                 {
@@ -625,19 +625,16 @@ namespace AutoUpdater
             }
         }
 
-        public string UnregisterResource(string fileUrl)
+        public string GetDirectoryPath(string fileUrl)
         {
             // remove trailing filename
-            var path1 = Path.GetDirectoryName(fileUrl);
-            var path2 = path1.Replace(PackageEditor.CheckQueue(829), PackageEditor.CheckQueue(834));
-            var path = path2.Replace(PackageEditor.CheckQueue(841), PackageEditor.CheckQueue(826));
-            return path;
+            return Path.GetDirectoryName(fileUrl).Replace(PackageEditor.CheckQueue(829), PackageEditor.CheckQueue(834)).Replace(PackageEditor.CheckQueue(841), PackageEditor.CheckQueue(826));
         }
 
-        public string[] HidePartition(string path)
+        public string[] GetDirectories(string path)
         {
             var workPath = path;
-            var files = new List<string>();
+            var directories = new List<string>();
 
             int pos = path.LastIndexOf('/');
             while (pos != -1)
@@ -646,17 +643,17 @@ namespace AutoUpdater
                 // stop at root
                 if (workPath == PackageEditor.CheckQueue(844))
                 {
-                    files.RemoveAt(files.Count - 1);
+                    directories.RemoveAt(directories.Count - 1);
                     break;
                 }
-                files.Add(workPath + PackageEditor.CheckQueue(826));
+                directories.Add(workPath + PackageEditor.CheckQueue(826));
                 pos = workPath.LastIndexOf('/');
             }
 
-            return files.ToArray();
+            return directories.ToArray();
         }
 
-        public static bool PrintSelection()
+        public static bool IsConnectedToInternet()
         {
             return (InternetGetConnectedState(out _, 0));
         }
@@ -665,7 +662,7 @@ namespace AutoUpdater
         private void OnDownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             // send progress event
-            progressChanged?.Invoke(this, new NodeInvoker(e.BytesReceived, e.TotalBytesToReceive, e.ProgressPercentage));
+            progressChanged?.Invoke(this, new UpdateFileProgressArgs(e.BytesReceived, e.TotalBytesToReceive, e.ProgressPercentage));
         }
 
         private void OnDownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
@@ -695,7 +692,7 @@ namespace AutoUpdater
                 }
 
                 // queue the file so it can be used after all downloads are complete
-                downloadedFiles.Add(new Tuple<string, ActivatorQueue.DirectorySet>(tempFileName, currentDownload));
+                downloadedFiles.Add(new Tuple<string, ProductInfo.FileInfo>(tempFileName, currentDownload));
 
                 // move onto and check next file
                 filesDone++;
@@ -704,7 +701,7 @@ namespace AutoUpdater
             catch (ApplicationException exception)
             {
                 // send event
-                updatingError?.Invoke(this, new EmulatorFactory(exception));
+                updatingError?.Invoke(this, new UpdateFailedArgs(exception));
 
                 // cancel update, and end it
                 File.Delete(tempFileName);
@@ -717,7 +714,7 @@ namespace AutoUpdater
         private void OnUploadProgressChanged(object sender, UploadProgressChangedEventArgs e)
         {
             // send progress event
-            progressChanged?.Invoke(this, new NodeInvoker(e.BytesSent, e.TotalBytesToSend, e.ProgressPercentage));
+            progressChanged?.Invoke(this, new UpdateFileProgressArgs(e.BytesSent, e.TotalBytesToSend, e.ProgressPercentage));
         }
 
         private void OnUploadFileCompleted(object sender, UploadFileCompletedEventArgs e)
@@ -731,7 +728,7 @@ namespace AutoUpdater
             // a failed upload is not recorded and ends the upload, as the other upload errors do
             if (e.Error != null)
             {
-                updatingError?.Invoke(this, new EmulatorFactory(e.Error));
+                updatingError?.Invoke(this, new UpdateFailedArgs(e.Error));
                 currentUpload = null;
                 filesDone = 0;
                 filesTotal = 0;
@@ -741,12 +738,12 @@ namespace AutoUpdater
                 return;
             }
 
-            var file = OpenTextFile(currentUpload);
+            var file = FindFileInfoInProduct(currentUpload);
             if (file == null)
             {
                 // the file is not yet part of the product, so add it
-                file = currentUpload.AttachConfig();
-                Product.CloneBitmap(file);
+                file = currentUpload.GetFileInfo();
+                Product.AddFile(file);
             }
 
             // upload next file
@@ -760,23 +757,23 @@ namespace AutoUpdater
         /// <summary>
         /// Provides information about a file that is part of an update process
         /// </summary>
-        public class BookmarkFactory
+        public class UpdateFileInfo
         {
             private string sourcePath;
             private string uploadPath;
-            private ActivatorQueue.RootDirectory root;
+            private ProductInfo.RootDirectory root;
             private bool forceDownload;
             private bool localFirst;
 
             /// <summary>
-            /// Create a new instance of the BookmarkFactory class
+            /// Create a new instance of the UpdateFileInfo class
             /// </summary>
             /// <param name="sourcePath">The full path to the file on the local machine</param>
             /// <param name="uploadPath">The path to the file on the host</param>
             /// <param name="root">The host file system relative to</param>
             /// <param name="forceDownload">Always download this file, even if hash values indicate it already exists</param>
             /// <param name="localFirst">Indicates that the local file should take preference over host file</param>
-            public BookmarkFactory(string sourcePath, string uploadPath, ActivatorQueue.RootDirectory root = ActivatorQueue.RootDirectory.Local, bool forceDownload = false, bool localFirst = false)
+            public UpdateFileInfo(string sourcePath, string uploadPath, ProductInfo.RootDirectory root = ProductInfo.RootDirectory.Local, bool forceDownload = false, bool localFirst = false)
             {
                 SourcePath = sourcePath;
                 UploadPath = uploadPath;
@@ -806,7 +803,7 @@ namespace AutoUpdater
             /// <summary>
             /// The host file system relative to
             /// </summary>
-            public ActivatorQueue.RootDirectory Root
+            public ProductInfo.RootDirectory Root
             {
                 get => root;
                 set => root = value;
@@ -831,37 +828,37 @@ namespace AutoUpdater
             }
 
             /// <summary>
-            /// Builds a <see cref="ActivatorQueue.DirectorySet"/>  instance for this BookmarkFactory
+            /// Builds a <see cref="ProductInfo.FileInfo"/>  instance for this UpdateFileInfo
             /// </summary>
             /// <returns></returns>
-            public ActivatorQueue.DirectorySet AttachConfig()
+            public ProductInfo.FileInfo GetFileInfo()
             {
-                FileInfo readOnlyFile = new FileInfo(SourcePath);
+                FileInfo info = new FileInfo(SourcePath);
 
-                return new ActivatorQueue.DirectorySet(UploadPath, readOnlyFile.Length, readOnlyFile.LastWriteTime, Root, ForceDownload, LocalFirst);
+                return new ProductInfo.FileInfo(UploadPath, info.Length, info.LastWriteTime, Root, ForceDownload, LocalFirst);
             }
         }
 
         /// <summary>
         /// Provides access to Product object during upload process
         /// </summary>
-        public class ActionHelper : EventArgs
+        public class UpdateEventArgs : EventArgs
         {
-            private ActivatorQueue product;
+            private ProductInfo product;
 
             /// <summary>
-            /// Create a new instance of the <see cref="ActionHelper"/> class
+            /// Create a new instance of the <see cref="UpdateEventArgs"/> class
             /// </summary>
             /// <param name="product"></param>
-            public ActionHelper(ActivatorQueue product)
+            public UpdateEventArgs(ProductInfo product)
             {
                 Product = product;
             }
 
             /// <summary>
-            /// The product object <see cref="ActionHelper"/>
+            /// The product object <see cref="UpdateEventArgs"/>
             /// </summary>
-            public ActivatorQueue Product
+            public ProductInfo Product
             {
                 get => product;
                 private set => product = value;
@@ -871,19 +868,19 @@ namespace AutoUpdater
         /// <summary>
         /// Provides information during file download process
         /// </summary>
-        public class ConnectionQueue : EventArgs
+        public class UpdateFileArgs : EventArgs
         {
             private string filename;
             private int downloaded;
             private int total;
 
             /// <summary>
-            /// Create a new instance of the <see cref="ConnectionQueue"/> class
+            /// Create a new instance of the <see cref="UpdateFileArgs"/> class
             /// </summary>
             /// <param name="filename">The filename of the downloading file</param>
             /// <param name="downloaded">How many files have already been downloaded</param>
             /// <param name="total">How many files there are in the download queue</param>
-            public ConnectionQueue(string filename, int downloaded, int total)
+            public UpdateFileArgs(string filename, int downloaded, int total)
             {
                 Filename = filename;
                 Downloaded = downloaded;
@@ -921,19 +918,19 @@ namespace AutoUpdater
         /// <summary>
         /// Provides information for download and upload progress 
         /// </summary>
-        public class NodeInvoker : EventArgs
+        public class UpdateFileProgressArgs : EventArgs
         {
             private long bytes;
             private long totalBytes;
             private int percent;
 
             /// <summary>
-            /// Create a new instance of the <see cref="NodeInvoker"/> class
+            /// Create a new instance of the <see cref="UpdateFileProgressArgs"/> class
             /// </summary>
             /// <param name="bytes">How many bytes of the file have downloaded/uploaded</param>
             /// <param name="totalBytes">How many bytes in total for this file</param>
             /// <param name="percent">A percentage complete value</param>
-            public NodeInvoker(long bytes, long totalBytes, int percent)
+            public UpdateFileProgressArgs(long bytes, long totalBytes, int percent)
             {
                 Bytes = bytes;
                 TotalBytes = totalBytes;
@@ -971,17 +968,17 @@ namespace AutoUpdater
         /// <summary>
         /// Provides information on cancellation of an upload or download process
         /// </summary>
-        public class DomainProvider : EventArgs
+        public class UpdateCanceledArgs : EventArgs
         {
             private int downloaded;
             private int total;
 
             /// <summary>
-            /// Create a new instance of the <see cref="DomainProvider"/> class
+            /// Create a new instance of the <see cref="UpdateCanceledArgs"/> class
             /// </summary>
             /// <param name="downloaded">How many files were transferred before the cancellation</param>
             /// <param name="total">How many files there were in the queue</param>
-            public DomainProvider(int downloaded, int total)
+            public UpdateCanceledArgs(int downloaded, int total)
             {
                 Downloaded = downloaded;
                 Total = total;
@@ -1009,15 +1006,15 @@ namespace AutoUpdater
         /// <summary>
         /// Provides information about an exception during the update process
         /// </summary>
-        public class EmulatorFactory : EventArgs
+        public class UpdateFailedArgs : EventArgs
         {
             private Exception exception;
 
             /// <summary>
-            /// Create a new instance of the <see cref="EmulatorFactory"/> class
+            /// Create a new instance of the <see cref="UpdateFailedArgs"/> class
             /// </summary>
             /// <param name="exception">The exception which occurred</param>
-            public EmulatorFactory(Exception exception)
+            public UpdateFailedArgs(Exception exception)
             {
                 Exception = exception;
             }
@@ -1036,12 +1033,12 @@ namespace AutoUpdater
         /// The exception that is thrown when the user does not have valid credentials to
         /// access an update server
         /// </summary>
-        public class Registry : Exception
+        public class InvalidAccountException : Exception
         {
             /// <summary>
-            /// Create a new instance of the <see cref="Registry"/> class
+            /// Create a new instance of the <see cref="InvalidAccountException"/> class
             /// </summary>
-            public Registry() : base(PackageEditor.CheckQueue(4069))
+            public InvalidAccountException() : base(PackageEditor.CheckQueue(4069))
             { }
         }
     }
