@@ -12,8 +12,6 @@ namespace AutoUpdater
     /// </summary>
     class UpdateForm : Form
     {
-        private const int WM_SHOWWINDOW = 0x0401;
-
         private readonly Label lblFile = new Label();
         private readonly ProgressBar progress = new ProgressBar();
         private readonly Button btnCancel = new Button();
@@ -68,7 +66,7 @@ namespace AutoUpdater
 
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == WM_SHOWWINDOW)
+            if (m.Msg == UpdateLauncher.ACTIVATE_MESSAGE)
             {
                 Show();
                 WindowState = FormWindowState.Normal;

@@ -18,7 +18,7 @@ namespace AutoUpdater
         [DllImport("user32.dll", EntryPoint = "SendMessage")]
         private static extern int SendMessage(int hWnd, uint Msg, int wParam, int lParam);
 
-        private const int WM_SHOWWINDOW = 0x0401;
+        internal const int ACTIVATE_MESSAGE = 0x0401;
 
         private const string LauncherArgument = "-launchByAutoUpdate";
 
@@ -66,7 +66,7 @@ namespace AutoUpdater
             Mutex m = new Mutex(true, MutexName, out createdNew);
             if (!createdNew)
             {
-                int wnd = SendMessage((int)FindWindow(null, Caption), WM_SHOWWINDOW, 0, 0);
+                SendMessage((int)FindWindow(null, Caption), ACTIVATE_MESSAGE, 0, 0);
                 return;
             }
             IsCanceled = false;
@@ -85,7 +85,7 @@ namespace AutoUpdater
                 }
                 catch (Exception e)
                 {
-                    DialogResult dr = MessageBox.Show(String.Format(StringTable.Get(62), e.Message, e.StackTrace), Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(String.Format(StringTable.Get(62), e.Message, e.StackTrace), Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
             }
@@ -98,9 +98,9 @@ namespace AutoUpdater
                     string arguments = BuildArguments(args);
                     if (Product != null)
                         arguments += String.Format(StringTable.Get(137), Product.Version);
-                    Process launcher = Process.Start(Path.Combine(AppDirectory, ExecutableName), arguments);
+                    Process.Start(Path.Combine(AppDirectory, ExecutableName), arguments);
                 }
-                catch { DialogResult dr = MessageBox.Show(StringTable.Get(164), Caption, MessageBoxButtons.OK, MessageBoxIcon.Error); }
+                catch { MessageBox.Show(StringTable.Get(164), Caption, MessageBoxButtons.OK, MessageBoxIcon.Error); }
             }
         }
 

@@ -527,7 +527,7 @@ namespace MelvoVik
                 using (FtpWebResponse response = _request.GetResponse() as FtpWebResponse)
                 using (var reader = new StreamReader(response.GetResponseStream()))
                 {
-                    var data = reader.ReadToEnd();
+                    reader.ReadToEnd();
                 }
 
 				return true;
@@ -555,26 +555,26 @@ namespace MelvoVik
 		public string GetDirectoryPath(string _url)
 		{
             var directoryPath = _url.Substring(0, _url.Replace(@"\", "/").LastIndexOf('/'));
-            return directoryPath.Replace(@"\", "/").Replace("\\", "/");
+            return directoryPath.Replace(@"\", "/");
 		}
 
 		public string[] GetDirectories(string url)
 		{
-			var test        = url as string;
+			var workPath    = url;
             var returnValue = new System.Collections.Generic.List<string>();
 			var pos         = url.LastIndexOf('/');
 
 			while (pos != -1)
 			{
-				test = test.Substring(0, pos);
-				if (test == "ftp:/")
+				workPath = workPath.Substring(0, pos);
+				if (workPath == "ftp:/")
 				{
 					returnValue.RemoveAt(returnValue.Count - 1);
 					break;
 				}
 				
-                returnValue.Add(test + "/");
-				pos = test.LastIndexOf('/');
+                returnValue.Add(workPath + "/");
+				pos = workPath.LastIndexOf('/');
 			}
 
 			return returnValue.ToArray();

@@ -293,7 +293,7 @@ namespace MelvoVik
 
         public void RemoveChange(ChangeLog _log)
         {
-            bool b = _Changes.Remove(_log);
+            _Changes.Remove(_log);
         }
 
         public void SortChanges(bool _descending = false)
