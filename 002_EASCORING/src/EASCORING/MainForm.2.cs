@@ -39,12 +39,12 @@ namespace EASCORING
       }
       catch (InvalidDataException ex)
       {
-        DialogResult dialogResult = MessageBox.Show(this, Lang.GetString("EXCEPTION_ERROR_HAS_OCCURRED") + ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        MessageBox.Show(this, Lang.GetString("EXCEPTION_ERROR_HAS_OCCURRED") + ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return;
       }
       catch (FileNotFoundException)
       {
-        DialogResult dialogResult = MessageBox.Show(this, Lang.GetString("EXCEPTION_CHECKMODULE_NOT_FOUND"), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        MessageBox.Show(this, Lang.GetString("EXCEPTION_CHECKMODULE_NOT_FOUND"), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return;
       }
       catch (Exception ex)
@@ -75,25 +75,25 @@ namespace EASCORING
     {
       try
       {
-        cda5503211e09dc07f1b046ca1008e681 = new ExcelCM();
-        Program.Extra = "Excel 버전 : " + cda5503211e09dc07f1b046ca1008e681.Version;
+        ExcelCM = new ExcelCM();
+        Program.Extra = "Excel 버전 : " + ExcelCM.Version;
 
         if (Program.excelCheckModule != null)
         {
-          cda5503211e09dc07f1b046ca1008e681.AddSourceFromPackage(Path.Combine(Program.checkModulePath, Program.excelCheckModule), Program.secretCode, Program.icon);
+          ExcelCM.AddSourceFromPackage(Path.Combine(Program.checkModulePath, Program.excelCheckModule), Program.secretCode, Program.icon);
         }
 
         // 사용자 지정 디렉토리의 모듈을 적재
         foreach (string modulePath in Program.moduleDirectories)
         {
-          cda5503211e09dc07f1b046ca1008e681.AddSourceFromDirectory(modulePath);
+          ExcelCM.AddSourceFromDirectory(modulePath);
         }
 
         return true;
       }
       catch (ExcelCM2007.ProgramNotInstalledException ex)
       {
-        DialogResult dialogResult = MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return false;
       }
       catch (ExcelCM2007.InvalidVersionException)
@@ -109,30 +109,30 @@ namespace EASCORING
     {
       try
       {
-        cb7659960dd3bb914a7a0e0ba0d66e6eb = new AccessCM();
-        Program.Extra += " + Access 버전 : " + cb7659960dd3bb914a7a0e0ba0d66e6eb.Version;
+        AccessCM = new AccessCM();
+        Program.Extra += " + Access 버전 : " + AccessCM.Version;
 
         if (Program.accessCheckModule != null)
         {
-          cb7659960dd3bb914a7a0e0ba0d66e6eb.AddSourceFromPackage(Path.Combine(Program.checkModulePath, Program.accessCheckModule), Program.secretCode, Program.icon);
+          AccessCM.AddSourceFromPackage(Path.Combine(Program.checkModulePath, Program.accessCheckModule), Program.secretCode, Program.icon);
         }
 
         // 사용자 지정 디렉토리의 모듈을 적재
         foreach (string modulePath in Program.accessModuleDirectories)
         {
-          int ret = cb7659960dd3bb914a7a0e0ba0d66e6eb.AddSourceFromDirectory(modulePath);
+          AccessCM.AddSourceFromDirectory(modulePath);
         }
 
         return true;
       }
       catch (AccessCM2007.ProgramNotInstalledException ex)
       {
-        DialogResult dialogResult = MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return false;
       }
       catch (AccessCM2007.InvalidVersionException)
       {
-        DialogResult dialogResult = MessageBox.Show(this, string.Format(Lang.GetString("VERSIONOFACCESS_WARNING2"), Program.MIN_OFFICE_VERSION),
+        MessageBox.Show(this, string.Format(Lang.GetString("VERSIONOFACCESS_WARNING2"), Program.MIN_OFFICE_VERSION),
                         Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return false;
       }
@@ -140,11 +140,11 @@ namespace EASCORING
 
     void MainFormShown(object sender, EventArgs e)
     {
-      if (cda5503211e09dc07f1b046ca1008e681.HasWarning)
+      if (ExcelCM.HasWarning)
       {
         SystemSounds.Exclamation.Play();
-        c507709211fd0bc59156fe24fcdba9778.BringToFront();
-        c507709211fd0bc59156fe24fcdba9778.Visible = true;
+        panelUpdate.BringToFront();
+        panelUpdate.Visible = true;
         IsEnable = false;
       }
     }
@@ -203,30 +203,30 @@ namespace EASCORING
 
     void MainFormOpenFileClick(object sender, EventArgs e)
     {
-      if (string.IsNullOrEmpty(c74b71af58e5a67aeb74eaea1692de165) || string.IsNullOrEmpty(cc279a1125ebf81fd829469b303e6aea9))
+      if (string.IsNullOrEmpty(TargetFile) || string.IsNullOrEmpty(TargetFileType))
         return;
 
       try
       {
-        switch(cc279a1125ebf81fd829469b303e6aea9)
+        switch(TargetFileType)
         {
           case ".xls":
-            cda5503211e09dc07f1b046ca1008e681.OpenFile(c74b71af58e5a67aeb74eaea1692de165);
+            ExcelCM.OpenFile(TargetFile);
             break;
           case ".mdb":
-            cb7659960dd3bb914a7a0e0ba0d66e6eb.OpenFile(c74b71af58e5a67aeb74eaea1692de165);
+            AccessCM.OpenFile(TargetFile);
             break;
         }
       }
       catch (Exception ex)
       {
-        DialogResult dialogResult = MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK,MessageBoxIcon.Warning);
+        MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK,MessageBoxIcon.Warning);
       }
     }
 
     void TsslbExportToHtmlClick(object sender, EventArgs e)
     {
-      if (c8b660d845195811cdadf70410b8cb3bf == null)
+      if (TargetResult == null)
         return;
       
       SaveFileDialog saveFileDialog = new SaveFileDialog();
@@ -239,13 +239,13 @@ namespace EASCORING
 
       using (StreamWriter sw = new StreamWriter(new FileStream(saveFileDialog.FileName, FileMode.Create, FileAccess.Write)))
       {
-        sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT"), c8b660d845195811cdadf70410b8cb3bf.Name));
+        sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT"), TargetResult.Name));
         sw.WriteLine(new string('=', 60));
-        sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT2"), Path.GetFileName(c74b71af58e5a67aeb74eaea1692de165)));
-        sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT3"), c8b660d845195811cdadf70410b8cb3bf.Score, (c8b660d845195811cdadf70410b8cb3bf.Score >= 70 ? Lang.GetString("UI_FILE_CONTENT4") : Lang.GetString("UI_FILE_CONTENT5"))));
+        sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT2"), Path.GetFileName(TargetFile)));
+        sw.WriteLine(string.Format(Lang.GetString("UI_FILE_CONTENT3"), TargetResult.Score, (TargetResult.Score >= 70 ? Lang.GetString("UI_FILE_CONTENT4") : Lang.GetString("UI_FILE_CONTENT5"))));
         sw.WriteLine(new string('=', 60));
 
-        foreach (CheckResultItem item in c8b660d845195811cdadf70410b8cb3bf.Children)
+        foreach (CheckResultItem item in TargetResult.Children)
         {
           foreach (CheckResultItem traversalItem in item.Traversal)
           {
@@ -284,7 +284,7 @@ namespace EASCORING
 
       if (Directory.Exists(appTempDir) == false)
       {
-        DirectoryInfo dirInfo = Directory.CreateDirectory(appTempDir);
+        Directory.CreateDirectory(appTempDir);
       }
       
       Program.SendGATracking(Const.GA_CATEGORY_CHECK, Const.GA_ACTION_SCR_HELP_UPDATE_CLICK);
@@ -298,15 +298,15 @@ namespace EASCORING
       Program.SendGATracking(Const.GA_CATEGORY_CHECK, Const.GA_ACTION_SCR_CONTEXTMENU_CLICK);
 
       FormReInstall fri = new FormReInstall();
-      DialogResult ret = fri.ShowDialog(this);
+      fri.ShowDialog(this);
     }
 
 
     void CheckStart(string filename)
     {
-      c74b71af58e5a67aeb74eaea1692de165 = filename;
+      TargetFile = filename;
       IsChecking = true;
-      c76c41eb9e6ce5ad486f56da2a38f784e.RunWorkerAsync(filename);
+      backgroundChecker.RunWorkerAsync(filename);
     }
     
     void Checking(CheckResultItem rootItem, string exceptionMessage)
@@ -317,16 +317,16 @@ namespace EASCORING
       if (rootItem == null)
       {
         SystemSounds.Beep.Play();
-        c2e2236c7baf0f0dbf096c8ad1dab7b18.Nodes.Clear();
+        resultView.Nodes.Clear();
         IsShowResult = false;
 
         if (exceptionMessage == Lang.GetString("MESSAGE_IS_REJECTED"))
         {
-          c906fb7a1c29a2a5dfd9955030b430e68.Visible = true;
+          panelAccdb.Visible = true;
         }
         else if (exceptionMessage == Lang.GetString("SECURITYDIALOG_TITLE_IMCOMPATIBLE"))
         {
-          c4be99ba79ec2b3f5d78524089b37e70b.Visible = true;
+          panelAccdb12.Visible = true;
         }
         else
         {
@@ -337,18 +337,18 @@ namespace EASCORING
 
       SystemSounds.Asterisk.Play();
 
-      c8b660d845195811cdadf70410b8cb3bf = rootItem;
-      cf9702ea25957b57936691c84950a610a.Text = Path.GetFileName(c74b71af58e5a67aeb74eaea1692de165);
-      c8ea565cc6f57e658d957248d501d7e8d.Text = rootItem.Name + Lang.GetString("UI_RESULT");
-      cb100ee1a3b5822f63c5cb7c76ffa68c9.Text = rootItem.Score + Lang.GetString("UI_SCORE");
+      TargetResult = rootItem;
+      lblFilename.Text = Path.GetFileName(TargetFile);
+      lblSourceName.Text = rootItem.Name + Lang.GetString("UI_RESULT");
+      lblScore.Text = rootItem.Score + Lang.GetString("UI_SCORE");
 
       if (rootItem.Score >= 70)
       {
-        c4968ad9aabe0f7c2789fca8a21374d29.Image = Resource.succeed;
+        resultPicture.Image = Resource.succeed;
       }
       else
       {
-        c4968ad9aabe0f7c2789fca8a21374d29.Image = Resource.failed;
+        resultPicture.Image = Resource.failed;
       }
 
       TreeNode treeNode = CreateFileTree(rootItem);
@@ -356,15 +356,15 @@ namespace EASCORING
       switch (rootItem.Tag as string)
       {
         case ".xls":
-          cc279a1125ebf81fd829469b303e6aea9 = ".xls";
+          TargetFileType = ".xls";
           treeNode.ImageIndex = 0;
-          c853a98c27875cdfc700bc879564734c1.Image = Resource.excel;
+          menuOpenFile.Image = Resource.excel;
           Program.SendGATracking(Const.GA_CATEGORY_RESULT, Const.GA_ACTION_SCR_TREE_CHECKRESULT + rootItem.Name);
           break;
         case ".mdb":
-          cc279a1125ebf81fd829469b303e6aea9 = ".mdb";
+          TargetFileType = ".mdb";
           treeNode.ImageIndex = 1;
-          c853a98c27875cdfc700bc879564734c1.Image = Resource.access;
+          menuOpenFile.Image = Resource.access;
           Program.SendGATracking(Const.GA_CATEGORY_RESULT, Const.GA_ACTION_SCR_TREE_ACCESS_CHECKRESULT + rootItem.Name);
           break;
         default:
@@ -374,8 +374,8 @@ namespace EASCORING
       treeNode.SelectedImageIndex = treeNode.ImageIndex;
 
 
-      c765cfbfc8a0c47991d6e8ac73d6a3eb0.Controls.Clear();
-      cbaceb42730b8bd79b04644a3f844194d.Clear();
+      NameTagFlowPanel.Controls.Clear();
+      ChildNameTags.Clear();
 
       nt = CreateNameTag(treeNode);
       prepareNameTagToView(nt);
@@ -387,7 +387,7 @@ namespace EASCORING
     {
       if (IsChecking == true)
       {
-        DialogResult dialogResult = MessageBox.Show(this, Lang.GetString("COMMENT_WAIT_CHECK_EXIT"), Text,
+        MessageBox.Show(this, Lang.GetString("COMMENT_WAIT_CHECK_EXIT"), Text,
                                                      MessageBoxButtons.OK, MessageBoxIcon.Warning);
         e.Cancel = true;
       }
@@ -405,11 +405,11 @@ namespace EASCORING
       {
         try
         {
-          cda5503211e09dc07f1b046ca1008e681.AddSourceFromPackage(package, Program.customPackageScriptCode, Program.icon);
+          ExcelCM.AddSourceFromPackage(package, Program.customPackageScriptCode, Program.icon);
 
           if (Program.ACCESS_SUPPORT)
           {
-            cb7659960dd3bb914a7a0e0ba0d66e6eb.AddSourceFromPackage(package, Program.customPackageScriptCode, Program.icon);
+            AccessCM.AddSourceFromPackage(package, Program.customPackageScriptCode, Program.icon);
           }
         }
         catch (Exception)
@@ -434,11 +434,11 @@ namespace EASCORING
           string fname = Path.GetFileName(package.ToLower());
           if (fname.StartsWith(Program.EXCEL_PREFIX))
           {
-            int ret = cda5503211e09dc07f1b046ca1008e681.AddSourceFromPackage(package, Program.secretCode, Program.icon);
+            ExcelCM.AddSourceFromPackage(package, Program.secretCode, Program.icon);
           }
           else if (fname.StartsWith(Program.ACCESS_PREFIX) && Program.ACCESS_SUPPORT)
           {
-            cb7659960dd3bb914a7a0e0ba0d66e6eb.AddSourceFromPackage(package, Program.secretCode, Program.icon);
+            AccessCM.AddSourceFromPackage(package, Program.secretCode, Program.icon);
           }
         }
         catch (Exception)
@@ -453,7 +453,7 @@ namespace EASCORING
 
     void InvalidateLogin(object sender, EventArgs e)
     {
-      if (cda5503211e09dc07f1b046ca1008e681.HasWarning == false)
+      if (ExcelCM.HasWarning == false)
       {
         if (Program.ApplicationKeys[Const.REG_KEY_CHECKLOGIN])
         {
