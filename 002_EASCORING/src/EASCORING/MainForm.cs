@@ -285,8 +285,8 @@ namespace EASCORING
 
 		private void onForceCheck(object sender, DoWorkEventArgs e)
 		{
-			string x               = string.Empty;
-			CheckResultItem result = CheckForce(e.Argument as ForceCheckParam, out x);
+			string exceptionMessage = string.Empty;
+			CheckResultItem result = CheckForce(e.Argument as ForceCheckParam, out exceptionMessage);
 
 			var dic = new Dictionary<string, object>();
 			if (result != null)
@@ -294,8 +294,8 @@ namespace EASCORING
 
 			// The two result keys must match those read in onForceCheckEnd. Either entry may be
 			// absent, and the reader turns a missing one into null.
-			if (!string.IsNullOrEmpty(x))
-				dic.Add(DialogContext.CheckQueue(3420), x);
+			if (!string.IsNullOrEmpty(exceptionMessage))
+				dic.Add(DialogContext.CheckQueue(3420), exceptionMessage);
 
 			e.Result = dic;
 		}
@@ -307,8 +307,8 @@ namespace EASCORING
 				: new Dictionary<string, object> { { DialogContext.CheckQueue(3420), (e.Error.InnerException ?? e.Error).Message } };
 
 			CheckResultItem result = dic.ContainsKey(DialogContext.CheckQueue(3407)) ? dic[DialogContext.CheckQueue(3407)] as CheckResultItem : null;
-			string x               = dic.ContainsKey(DialogContext.CheckQueue(3420)) ? dic[DialogContext.CheckQueue(3420)] as string : null;
-			EndScoreDocument(result, x);
+			string exceptionMessage = dic.ContainsKey(DialogContext.CheckQueue(3420)) ? dic[DialogContext.CheckQueue(3420)] as string : null;
+			EndScoreDocument(result, exceptionMessage);
 		}
 
 		private bool isChecking;
@@ -1073,16 +1073,16 @@ namespace EASCORING
 
 		private void checkOnBackground(object sender, DoWorkEventArgs e)
 		{
-			string x               = string.Empty;
-			CheckResultItem result = CheckDocument(e.Argument as string, out x);
+			string exceptionMessage = string.Empty;
+			CheckResultItem result = CheckDocument(e.Argument as string, out exceptionMessage);
 
 			var dic = new Dictionary<string, object>();
 			if (result != null)
 				dic.Add(DialogContext.CheckQueue(3407), result);
 
 			// Same key pairing as in onForceCheck; checkEnd reads these two keys.
-			if (!string.IsNullOrEmpty(x))
-				dic.Add(DialogContext.CheckQueue(3420), x);
+			if (!string.IsNullOrEmpty(exceptionMessage))
+				dic.Add(DialogContext.CheckQueue(3420), exceptionMessage);
 
 			e.Result = dic;
 		}
@@ -1092,8 +1092,8 @@ namespace EASCORING
 			Dictionary<string, object> dic = e.Result as Dictionary<string, object>;
 
 			CheckResultItem result = dic.ContainsKey(DialogContext.CheckQueue(3407)) ? dic[DialogContext.CheckQueue(3407)] as CheckResultItem : null;
-			string x               = dic.ContainsKey(DialogContext.CheckQueue(3420)) ? dic[DialogContext.CheckQueue(3420)] as string : null;
-			EndScoreDocument(result, x);
+			string exceptionMessage = dic.ContainsKey(DialogContext.CheckQueue(3420)) ? dic[DialogContext.CheckQueue(3420)] as string : null;
+			EndScoreDocument(result, exceptionMessage);
 		}
 
 		private void ProcessHandler(Check.ProgressItem item, int depth, string message, double percent)
@@ -1499,7 +1499,7 @@ namespace EASCORING
 			}
 
 			// If ExportExamToFile returns an absolute path, Path.Combine returns it unchanged.
-			string accessFilename = Path.Combine(Program.ExamDirectory, examfile);
+			string examFilename = Path.Combine(Program.ExamDirectory, examfile);
 			string program = string.Empty;
 			object dataAccess = null;
 			int openSourceIndex = 0;
@@ -1507,17 +1507,17 @@ namespace EASCORING
 			// Excel is used whenever the Excel radio is checked or Access is unavailable.
 			if (radioExcel.Checked || !Program.HasAccess)
 			{
-				ExcelCM2007.Logger.WriteLine(string.Format(DialogContext.CheckQueue(8208), accessFilename));
+				ExcelCM2007.Logger.WriteLine(string.Format(DialogContext.CheckQueue(8208), examFilename));
 
 				program = DialogContext.CheckQueue(2971);
-				openSourceIndex = ExcelCM.OpenDocument(accessFilename, index);
+				openSourceIndex = ExcelCM.OpenDocument(examFilename, index);
 			}
 			else if (Program.HasAccess)
 			{
-				AccessCM2007.Logger.WriteLine(string.Format(DialogContext.CheckQueue(8208), accessFilename));
+				AccessCM2007.Logger.WriteLine(string.Format(DialogContext.CheckQueue(8208), examFilename));
 
 				program = DialogContext.CheckQueue(2976);
-				openSourceIndex = AccessCM.OpenDocument(accessFilename, index, out dataAccess);
+				openSourceIndex = AccessCM.OpenDocument(examFilename, index, out dataAccess);
 			}
 
 			panelDoTest.Visible = false;
@@ -1537,7 +1537,7 @@ namespace EASCORING
 			// result or warning.
 			if (result == DialogResult.Yes)
 			{
-				BeginScoreDocument(accessFilename);
+				BeginScoreDocument(examFilename);
 			}
 			else
 			{
@@ -1548,23 +1548,23 @@ namespace EASCORING
 
 		public void FirstRunHelp()
 		{
-			RegistryKey AscInfoHw = Registry.CurrentUser.OpenSubKey(Program.RegistryKey, true);
+			RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(Program.RegistryKey, true);
 
 			bool showHelp = false;
-			if (AscInfoHw == null)
+			if (registryKey == null)
 			{
-				AscInfoHw = Registry.CurrentUser.CreateSubKey(Program.RegistryKey);
+				registryKey = Registry.CurrentUser.CreateSubKey(Program.RegistryKey);
 				// SetValue with a bool stores its string form, which is why the read below casts
 				// to string.
-				AscInfoHw.SetValue(Program.IsFirstRunKey, true);
+				registryKey.SetValue(Program.IsFirstRunKey, true);
 				showHelp = true;
 			}
 			else
 			{
-				string text = (string)AscInfoHw.GetValue(Program.IsFirstRunKey);
+				string text = (string)registryKey.GetValue(Program.IsFirstRunKey);
 				if (text == null)
 				{
-					AscInfoHw.SetValue(Program.IsFirstRunKey, true);
+					registryKey.SetValue(Program.IsFirstRunKey, true);
 					showHelp = true;
 				}
 				else
@@ -1577,14 +1577,14 @@ namespace EASCORING
 			{
 				// The flag is written as false before help opens, so help appears only once even
 				// if showing it fails.
-				AscInfoHw.SetValue(Program.IsFirstRunKey, false);
-				AscInfoHw.Close();
+				registryKey.SetValue(Program.IsFirstRunKey, false);
+				registryKey.Close();
 
 				ShowHelp(null, new System.EventArgs());
 			}
 			else
 			{
-				AscInfoHw.Close();
+				registryKey.Close();
 			}
 		}
 

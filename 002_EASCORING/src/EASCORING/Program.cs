@@ -257,7 +257,7 @@ namespace EASCORING
                 {
                     throw new FileNotFoundException(ObnoMex.DialogContext.CheckQueue(235));
                 }
-                System.Diagnostics.Process childProcess = System.Diagnostics.Process.Start(filename);
+                System.Diagnostics.Process.Start(filename);
                 return true;
             }
             return false;
@@ -274,7 +274,7 @@ namespace EASCORING
             {
                 throw new ApplicationException(ObnoMex.DialogContext.CheckQueue(282));
             }
-            var p = System.Diagnostics.Process.Start(filename);
+            System.Diagnostics.Process.Start(filename);
         }
 
         private static bool CheckExceptions(Exception e)

@@ -47,10 +47,10 @@ namespace EASCORING
             // Checked first, so a name containing "#…:" is handled here even if it also fits a
             // later pattern. Group 1 is the text between '#' and the first " :", e.g. "#12 :A"
             // gives "12".
-            Regex reval010 = new Regex(@"#(.+?) :(.+?)");
-            if (reval010.IsMatch(_root.Name))
+            Regex examNoPattern = new Regex(@"#(.+?) :(.+?)");
+            if (examNoPattern.IsMatch(_root.Name))
             {
-                Match match = reval010.Match(_root.Name);
+                Match match = examNoPattern.Match(_root.Name);
 
                 string key = (flag == "CHECK") ? Program.XML_EXAM_KEY_1 : Program.XML_RESET_EXAM_KEY_1;
                 string value = string.Format(" value=\"{0}\"", SecurityElement.Escape(match.Groups[1].Value));
@@ -58,10 +58,10 @@ namespace EASCORING
             }
             #endregion // 문제 목록을 EAS로 보낼 때
             #region 문제 목록에서 받을 때
-            Regex reval020 = new Regex(@"(no|번호)=(\S+)");
-            if (reval020.IsMatch(_root.Name))
+            Regex listNoPattern = new Regex(@"(no|번호)=(\S+)");
+            if (listNoPattern.IsMatch(_root.Name))
             {
-                Match match = reval020.Match(_root.Name);
+                Match match = listNoPattern.Match(_root.Name);
 
                 string key = (flag == "CHECK") ? Program.XML_EXAM_KEY_2 : Program.XML_RESET_EXAM_KEY_2;
                 string value = string.Format(" value=\"{0}\"", SecurityElement.Escape(match.Groups[2].Value));
@@ -71,10 +71,10 @@ namespace EASCORING
             #region 응시테스트 선택에서 받을 때
             // Only a single digit may follow "Step" before " : ". A name such as "Step12 : x"
             // matches neither this nor the next pattern and ends in the exception below.
-            Regex reval030 = new Regex(@"Step(\d) : (.+)");
-            if (reval030.IsMatch(_root.Name))
+            Regex stepPattern = new Regex(@"Step(\d) : (.+)");
+            if (stepPattern.IsMatch(_root.Name))
             {
-                Match match = reval030.Match(_root.Name);
+                Match match = stepPattern.Match(_root.Name);
                 string key = (flag == "CHECK") ? Program.XML_EXAM_KEY_3 : Program.XML_RESET_EXAM_KEY_3;
 
                 string examname = match.Groups[2].Value;
@@ -90,10 +90,10 @@ namespace EASCORING
             }
             #endregion // 응시테스트 선택에서 받을 때
             #region 시험버전 수정에서 받을 때
-            Regex reval040 = new Regex(@"Step(\d) : (.+)");
-            if (reval040.IsMatch(_root.Name))
+            Regex versionStepPattern = new Regex(@"Step(\d) : (.+)");
+            if (versionStepPattern.IsMatch(_root.Name))
             {
-                Match match = reval040.Match(_root.Name);
+                Match match = versionStepPattern.Match(_root.Name);
                 string key = (flag == "CHECK") ? Program.XML_EXAM_KEY_3 : Program.XML_RESET_EXAM_KEY_3;
 
                 string examname = match.Groups[2].Value;
@@ -134,22 +134,20 @@ namespace EASCORING
             sb.AppendLine(string.Format(XML_INFO_SCORE, _root.Score));
             sb.AppendLine(XML_INFO_DATA_HEADER);
 
-            // [try001] 하위 항목의 결과 출력
+            // 하위 항목의 결과 출력
             int idx = 1;
-            // [try002] 하위 항목 반복
+            // 하위 항목 반복
             foreach (var item in _root.Children)
             {
-                // [06] [CheckResultItem 전용] 항목별 XML 문자열 만들기
+                // [CheckResultItem 전용] 항목별 XML 문자열 만들기
                 recu_GetReportXMLString(sb, item, idx.ToString(), item.Name);
 
                 // Top-level items are numbered from 1 in the order of Children.
                 ++idx; // 하위 항목 인덱스 증가
             }
-            // [try002]
 
             sb.AppendLine(XML_INFO_DATA_TAIL);
             sb.AppendLine(XML_LINE_LAST);
-            // [try001]
 
             return sb.ToString();
         }
@@ -170,7 +168,7 @@ namespace EASCORING
         }
         
         /// <summary>
-        /// [06] [CheckResultItem 전용] 항목별 XML 문자열 만들기
+        /// [CheckResultItem 전용] 항목별 XML 문자열 만들기
         /// </summary>
         /// <param name="_sb">문자열 추가할 StringBuilder</param>
         /// <param name="_ritem">대상 체크결과 항목</param>
@@ -183,17 +181,16 @@ namespace EASCORING
             // e.g. "2-1" is the first child of the second top-level item.
             _sb.AppendLine(string.Format(XML_INFO_DATA_PARTITION, _index, SecurityElement.Escape(_name), _ritem.IsCorrect.ToString()));
 
-            // [try001] 하위 항목의 결과 출력
+            // 하위 항목의 결과 출력
             int idx2 = 1;
-            // [try002] 하위 항목 반복
+            // 하위 항목 반복
             foreach (var item in _ritem.Children)
             {
-                // [06] [CheckResultItem 전용] 항목별 XML 문자열 만들기
+                // [CheckResultItem 전용] 항목별 XML 문자열 만들기
                 recu_GetReportXMLString(_sb, item, _index + "-" + idx2.ToString(), _name + "-" + item.Name);
 
                 ++idx2; // 하위 항목 인덱스 증가
             }
-            // [try002]
         }
     }
 }
