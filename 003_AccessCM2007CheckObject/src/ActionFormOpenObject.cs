@@ -12,45 +12,35 @@ namespace AccessCM2007.CheckObject
 
         public bool Check(ACMFile src, ACMFile dest, string[] args, out string comment)
         {
-            // inardef 1
             if (args.Length < 2) // 인자 개수가 잘못되면
                 throw new InvalidCheckDataException("인자 개수가 부족합니다.");
             string formName = args[0]; // 폼 이름
             string propList = args[1]; // 속성 리스트
-                                       // end - inardef 1
 
             try
             {
-                // inardef 2
                 // 정답 테이블을 열어 지정된 폼을 찾는다.
-                // inardef 3
-                ACMForm sours = src.GetForm(formName);
-                if (sours == null) // 지정된 폼이 없으면
+                ACMForm srcForm = src.GetForm(formName);
+                if (srcForm == null) // 지정된 폼이 없으면
                     throw new InvalidCheckDataException(string.Format(EXCEPTION_MSG_NO_SOURCE_FORM, formName));
-                // end - inardef 3
                 // 채점 테이블을 연다.
-                // inardef 4
                 ACMForm destForm = dest.GetForm(formName);
                 if (destForm == null) // 지정된 폼이 없으면
                     throw new CheckException(string.Format(EXCEPTION_MSG_NO_FORM, formName));
-                // end - inardef 4
-                // end - inardef 2
 
                 // 필요한 내용에 따라 init_procfolder 함수로 폼에 관한 속성을 이미 설정해주고 있는데 다른 항목까지 다 확인할 필요가 있을까 싶다.
                 // 여기서는 일단 폼이 열림(Access Window에서 open form 한 상태 또는 DoCmd.OpenWindow 함수로 열려 있는 상태)이 제대로 수행되는지만 일단 확인하기로 함.
 
-                sours.OpenForm(propList);
+                srcForm.OpenForm(propList);
                 // The model form is opened first. Only CheckException becomes a false result; any
                 // other exception propagates out of Check.
                 destForm.OpenForm(propList);
 
                 // no error, no comments
-                // inadef 5
                 comment = string.Empty;
 
                 return true;
             }
-            // inardef 6
             catch (CheckException ce)
             {
                 comment = ce.Message;

@@ -26,13 +26,11 @@ namespace AccessCM2007.CheckObject
         /// </summary>
         public bool Check(ACMFile src, ACMFile dest, string[] args, out string comment)
         {
-            // inardef 1
             if (args.Length < 3) // 인자 개수가 잘못되면
                 throw new InvalidCheckDataException("인자 개수가 부족합니다.");
             string formName = args[0]; // 폼 이름
             string ctrlName = args[1]; // 컨트롤 이름
             string evntName = args[2]; // 이벤트 이름
-            // end - inardef 1
 
             try
             {
@@ -49,16 +47,13 @@ namespace AccessCM2007.CheckObject
                         break;
                 }
 
-                // inardef 2
                 // 정답 테이블을 열어 지정된 폼을 찾는다.
-                // inardef 3
                 ACMForm srcForm = src.GetForm(formName);
                 if (srcForm == null) // 지정된 폼이 없으면
                     throw new InvalidCheckDataException(string.Format(EXCEPTION_MSG_NO_SOURCE_FORM, formName));
                 // The model form must already be open; this action never opens it.
                 if (srcForm.IsFormOpen == false)
                     throw new InvalidCheckDataException(EXCEPTION_MSG_NO_SOURCE_FORM_OPEN);
-                // end - inardef 3
                 // 지정된 폼을 찾은 다음 지정된 컨트롤을 찾는다.
                 // 지정된 폼또는 Controls collection의 항목으로 지정된 이름의 컨트롤을 찾음. acdr 문서에 Controls
 
@@ -186,12 +181,10 @@ namespace AccessCM2007.CheckObject
                 }
 
                 // no error, no comments
-                // inadef 7
                 comment = string.Empty;
 
                 return true;
             }
-            // inardef 8
             catch (CheckException ce)
             {
                 comment = ce.Message;

@@ -15,32 +15,24 @@ namespace AccessCM2007.CheckObject
 
         public bool Check(ACMFile src, ACMFile dest, string[] args, out string comment)
         {
-            // inardef 1
             if (args.Length < 3) // 인자 개수가 잘못되면
                 throw new InvalidCheckDataException("인자 개수가 부족합니다.");
             string formName = args[0]; // 폼 이름
             string ctrlName = args[1]; // 컨트롤 이름
             string itemName = args[2]; // 항목 이름
-                                       // end - inardef 1
 
             try
             {
-                // inardef 2
                 // 정답 테이블을 열어 지정된 폼을 찾는다.
-                // inardef 3
-                ACMForm sours = src.GetForm(formName);
-                if (sours == null) // 지정된 폼이 없으면
+                ACMForm srcForm = src.GetForm(formName);
+                if (srcForm == null) // 지정된 폼이 없으면
                     throw new InvalidCheckDataException(string.Format(EXCEPTION_MSG_NO_SOURCE_FORM, formName));
-                // end - inardef 3
                 // 채점 테이블을 연다.
-                // inardef 4
                 ACMForm destForm = dest.GetForm(formName);
                 if (destForm == null) // 지정된 폼이 없으면
                     throw new CheckException(string.Format(EXCEPTION_MSG_NO_FORM, formName));
-                // end - inardef 4
-                // end - inardef 2
 
-                ACMControl srcCtrl = sours.GetControl(ctrlName);
+                ACMControl srcCtrl = srcForm.GetControl(ctrlName);
                 if (srcCtrl == null)
                     throw new InvalidCheckDataException(string.Format(EXCEPTION_MSG_NO_SOURCE_CONTROL, formName, ctrlName));
 
@@ -54,12 +46,10 @@ namespace AccessCM2007.CheckObject
                 destCtrl.SelectItem(itemName);
 
                 // no error, no comments
-                // inardef 5-3
                 comment = string.Empty;
 
                 return true;
             }
-            // inardef 6
             catch (CheckException ce)
             {
                 comment = ce.Message;

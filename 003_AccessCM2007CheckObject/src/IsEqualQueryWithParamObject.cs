@@ -26,39 +26,31 @@ namespace AccessCM2007.CheckObject
         /// </summary>
         public bool Check(ACMFile src, ACMFile dest, string[] args, out string comment)
         {
-            // inardef 1
             if (args.Length < 2) // 인자 개수가 잘못되면
                 throw new InvalidCheckDataException("인자 개수가 부족합니다.");
             string queryName = args[0]; // 쿼리 이름
             string paramInfo = args[1]; // 파라메터 정보 - 사용자 입력 파라메터는 '파라메터 이름1:값1,파라메터 이름2:값2,...' 등과 같은 형태로 입력 (모든 사용자 입력 파라메터는 값과 이름 쌍이 모두 지정되어 있다고 가정한다)
-            // end - inardef 1
 
             try
             {
-                // inardef 2
                 // reload all queries
                 src.Reload();
                 dest.Reload();
 
                 // 정답 테이블을 열어 지정된 쿼리를 찾는다.
-                // inardef 3
                 ACMQueryDef srcQuery = src.GetQueryDef(queryName);
                 if (srcQuery == null) // 지정된 쿼리가 없으면
                     throw new InvalidCheckDataException(string.Format(EXCEPTION_MSG_NO_SOURCE_QUERY, queryName));
-                // end - inardef 3
                 // 채점 테이블을 연다.
-                // inardef 4
                 ACMQueryDef destQuery = dest.GetQueryDef(queryName);
                 if (destQuery == null) // 지정된 쿼리가 없으면
                     throw new CheckException(string.Format(EXCEPTION_MSG_NO_QUERY, queryName));
-                // end - inardef 4
 
                 try
                 {
                     // Both queries get the same parameter list, so they run with identical inputs.
                     string srcSql = TranslateQuery(srcQuery.SQL, paramInfo);
                     string destSql = TranslateQuery(destQuery.SQL, paramInfo);
-                    // end - inardef 2
                     // 두 개의 쿼리를 실행한다.
                     string srcExecuted = src.ExecuteSQL(srcSql, null);
                     string destExecuted = dest.ExecuteSQL(destSql, null);
@@ -68,7 +60,6 @@ namespace AccessCM2007.CheckObject
                     string[,] destResult = MakeResultToTable(destExecuted);
                     bool[,] errorCheck = null;
 
-                    // inardef 3
                     if (srcSql.IndexOf("order by", StringComparison.CurrentCultureIgnoreCase) != -1)
                     {
                         // IsEqualTable leaves errorCheck null when the table shapes differ, so
@@ -77,7 +68,7 @@ namespace AccessCM2007.CheckObject
                         if(IsEqualTable(srcResult, destResult, out errorCheck) == false)
                             throw new CheckException(string.Format(EXCEPTION_MSG_INVALID_QUERY_RESULT, queryName, MakeResultToHTML(destResult, ref errorCheck), MakeResultToHTML(srcResult, ref errorCheck)));    // 두 테이블이 다르면
                     }
-                    // inardef 3-3 order by 문이 없으면 결론적으로 정렬이 무의미하니 무시한다.
+                    // order by 문이 없으면 결론적으로 정렬이 무의미하니 무시한다.
                     else if(IsEqualTableNoOrder(srcResult, destResult) == false)
                         throw new CheckException(string.Format(EXCEPTION_MSG_INVALID_QUERY_RESULT, queryName, MakeResultToHTML(destResult, ref errorCheck), MakeResultToHTML(srcResult, ref errorCheck)));    // 두 테이블이 다르면
                 }
@@ -141,12 +132,10 @@ namespace AccessCM2007.CheckObject
                 }
 
                 // no error, no comments
-                // inadef 5
                 comment = string.Empty;
 
                 return true;
             }
-            // inardef 4
             catch (CheckException ce)
             {
                 comment = ce.Message;
@@ -170,23 +159,22 @@ namespace AccessCM2007.CheckObject
             // "Like [Start]" into 'Like "20090501"'.
             string _query = query;
 
-            foreach (string param1Item in paramList.Split(','))
+            foreach (string paramItem in paramList.Split(','))
             {
-                string[] param1 = param1Item.Split(':');
+                string[] paramPair = paramItem.Split(':');
                 // A pair without exactly one ':' is a checklist error. This includes a value that
                 // contains ':', a trailing comma, and an empty args[1], because "".Split(',')
                 // yields one empty item.
-                if (param1.Length != 2)
-                    throw new InvalidCheckDataException(string.Format("정답 파일의 사용자 입력 파라메터 인자가 잘못됐습니다.\r\n{0}", param1Item));
+                if (paramPair.Length != 2)
+                    throw new InvalidCheckDataException(string.Format("정답 파일의 사용자 입력 파라메터 인자가 잘못됐습니다.\r\n{0}", paramItem));
 
                 // 쿼리에 입력된 '='칸으로 시작하는 사용자 입력 파라메터(정답이라고 가정)에 대해 지정된 값의 매칭을 수행한다.
-                // inardef 3-2
-                Regex pattern = new Regex(string.Format("=\\s*{0}", Regex.Escape(param1[0])),
+                Regex pattern = new Regex(string.Format("=\\s*{0}", Regex.Escape(paramPair[0])),
                     RegexOptions.Multiline | RegexOptions.ECMAScript);
-                _query = pattern.Replace(_query, "=" + param1[1]); // 지정된 값으로 변경한다.
+                _query = pattern.Replace(_query, "=" + paramPair[1]); // 지정된 값으로 변경한다.
 
                 // 그 밖의 위치에 있는 사용자 입력 파라메터는 큰따옴표로 감싼 값으로 바꾼다.
-                _query = _query.Replace(param1[0], string.Format("\"{0}\"", param1[1]));
+                _query = _query.Replace(paramPair[0], string.Format("\"{0}\"", paramPair[1]));
             }
 
             return _query;
@@ -343,9 +331,9 @@ namespace AccessCM2007.CheckObject
 
             for (int i = 0; i < rows; ++i)
             {
-                string[] fields2 = lines[i].Split(fieldSeparator, StringSplitOptions.None);
+                string[] rowFields = lines[i].Split(fieldSeparator, StringSplitOptions.None);
                 for (int k = 0; k < cols; ++k)
-                    result[i, k] = fields2[k];
+                    result[i, k] = rowFields[k];
             }
 
             return result;

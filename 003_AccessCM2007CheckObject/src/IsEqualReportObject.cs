@@ -161,31 +161,23 @@ namespace AccessCM2007.CheckObject
         /// </summary>
         public bool Check(ACMFile src, ACMFile dest, string[] args, out string comment)
         {
-            // inardef 1
             if (args.Length < ItemNames.Length + 1) // 인자 개수가 잘못되면
                 throw new InvalidCheckDataException("인자 개수가 부족합니다.");
             string reportName = args[0];
             bool[] propValid = new bool[ItemNames.Length];
             for (int i = 0; i < propValid.Length; ++i)
                 propValid[i] = Convert.ToBoolean(args[1 + i]);
-            // end - inardef 1
 
             try
             {
-                // inardef 2
                 // 정답 테이블을 열어 지정된 폼을 찾는다.
-                // inardef 3
-                ACMReport sours = src.GetReport(reportName);
-                if (sours == null) // 지정된 폼이 없으면
+                ACMReport srcReport = src.GetReport(reportName);
+                if (srcReport == null) // 지정된 폼이 없으면
                     throw new InvalidCheckDataException(string.Format(EXCEPTION_MSG_NO_SOURCE_REPORT, reportName));
-                // end - inardef 3
                 // 채점 테이블을 연다.
-                // inardef 4
                 ACMReport destReport = dest.GetReport(reportName);
                 if (destReport == null) // 지정된 폼이 없으면
                     throw new CheckException(string.Format(EXCEPTION_MSG_NO_REPORT, reportName));
-                // end - inardef 4
-                // end - inardef 2
                 
                 // 1, 채점 테이블에 지정된 폼이 없거나
                 // 2. 정답 테이블의 속성값과 채점 테이블에 입력된 속성값이 다르면
@@ -197,7 +189,6 @@ namespace AccessCM2007.CheckObject
                 //       그런 사용자 폼을 모듈 폴더에 추가해 generate_checklist를 수행하면 채점 체크리스트에 필요하지 않은 해당 함수 인자가 적용된다.
                 //       채점 모듈은 이 필요 없는 인자가 생성된 SM2.edb 를 가지고 채점을 수행하게 되는데 정답 테이블에 이 폼이 없기 때문에 체크되지 않는 내용이 발생된다.
                 //       따라서 generate_checklist 를 지대로 수행하기 위해서는 모듈 폴더에 이런 폼(대부분 테스트를 위해 만들어진..)이 없어야 한다.
-                // inardef 5
                 for (int i = 0; i < ItemNames.Length; ++i)
                 {
                     if (propValid[i] == true) // 속성을 체크해야 하면
@@ -205,7 +196,7 @@ namespace AccessCM2007.CheckObject
                         // Properties are read by name through reflection, so each PropNames entry
                         // must name a public property of ACMReport. "as string" gives null for any
                         // value that is not a string.
-                        string srcValue = typeof(ACMReport).GetProperty(PropNames[i]).GetValue(sours, null) as string;
+                        string srcValue = typeof(ACMReport).GetProperty(PropNames[i]).GetValue(srcReport, null) as string;
                         string destValue = typeof(ACMReport).GetProperty(PropNames[i]).GetValue(destReport, null) as string;
 
                         // The comparison is ordinal and case-sensitive. The message lists the
