@@ -428,7 +428,7 @@ namespace MelvoVik
 				}
 
                 var url = new Uri(dir);
-				c_webClient.UploadFileAsync(url, @"STOR", c_uploadingFile.SourcePath);
+				c_webClient.UploadFileAsync(url, WebRequestMethods.Ftp.UploadFile, c_uploadingFile.SourcePath);
 			}
 			catch (Exception e)
 			{

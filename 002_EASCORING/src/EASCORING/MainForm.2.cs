@@ -357,18 +357,18 @@ namespace EASCORING
       {
         case ".xls":
           TargetFileType = ".xls";
-          treeNode.ImageIndex = 0;
+          treeNode.ImageIndex = IMAGE_EXCEL;
           menuOpenFile.Image = Resource.excel;
           Program.SendGATracking(Const.GA_CATEGORY_RESULT, Const.GA_ACTION_SCR_TREE_CHECKRESULT + rootItem.Name);
           break;
         case ".mdb":
           TargetFileType = ".mdb";
-          treeNode.ImageIndex = 1;
+          treeNode.ImageIndex = IMAGE_ACCESS;
           menuOpenFile.Image = Resource.access;
           Program.SendGATracking(Const.GA_CATEGORY_RESULT, Const.GA_ACTION_SCR_TREE_ACCESS_CHECKRESULT + rootItem.Name);
           break;
         default:
-          treeNode.ImageIndex = 2;
+          treeNode.ImageIndex = IMAGE_CATEGORY;
           break;
       }
       treeNode.SelectedImageIndex = treeNode.ImageIndex;
